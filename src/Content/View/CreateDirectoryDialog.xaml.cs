@@ -1,0 +1,22 @@
+/*
+ * An empty CEDialogWindow shell whose constructor only loads its XAML markup; no controls or logic
+ * are defined in this class.
+ */
+namespace ContentExplorer.Content.View
+{
+    using ContentExplorer.Components;
+
+    /// <summary>
+    /// Interaction logic for CreateDirectoryDialog.xaml
+    /// </summary>
+    public partial class CreateDirectoryDialog: CEDialogWindow
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CreateDirectoryDialog"/> class.
+        /// </summary>
+        public CreateDirectoryDialog() : base()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

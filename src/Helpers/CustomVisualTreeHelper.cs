@@ -1,0 +1,142 @@
+using ContentExplorer.Content.Model;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace ContentExplorer.Helpers
+{
+    public static class CustomVisualTreeHelper
+    {
+        public static T GetParentType<T>(DependencyObject control, string controlName = null)
+            where T : DependencyObject
+        {
+            if (control == null)
+            {
+                throw new ArgumentNullException("control");
+            }
+
+            do
+            {
+                DependencyObject parent = VisualTreeHelper.GetParent(control);
+                if (parent is T parentT)
+                {
+                    if (!string.IsNullOrWhiteSpace(controlName))
+                    {
+                        if (parentT is ContentControl cnt && cnt.Name == controlName)
+                        {
+                            return parentT;
+                        }
+                    }
+                    else
+                    {
+                        return parentT;
+                    }
+                }
+                control = parent;
+            } while (control != null);
+
+            return null;
+        }
+
+        public static IList<T> FindAllChildren<T>(DependencyObject parent)
+            where T : DependencyObject
+        {
+            List<T> lst = new List<T>();
+
+            int childrenCount = VisualTreeHelper.GetChildrenCount(parent);
+
+            for (int i = 0; i < childrenCount; i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(parent, i);
+                if (child != null)
+                {
+                    if (child is T t)
+                    {
+                        if (t is FrameworkElement)
+                        {
+                            lst.Add(t);
+                            IList<T> children = FindAllChildren<T>(child);
+                            if (children != null && children.Any())
+                            {
+                                lst.AddRange(children);
+                            }
+                        }
+                        continue;
+                    }
+
+                    var descendants = FindAllChildren<T>(child);
+                    if (descendants != null && descendants.Any())
+                        lst.AddRange(descendants);
+                }                
+            }
+            return lst;
+        }
+
+        public static T FindChild<T>(DependencyObject parent, string childName) where T : DependencyObject
+        {
+            if (parent == null)
+            {
+                return null;
+            }
+
+            T childrenT = null;
+            int numberOfChildern = VisualTreeHelper.GetChildrenCount(parent);
+
+            for (int i = 0; i < numberOfChildern; i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(parent, i);
+                if (child is T t)
+                {
+                    if (string.IsNullOrEmpty(childName))
+                    {
+                        childrenT = t;
+                        break;
+                    }
+                    else if (child is FrameworkElement frameworkElement && frameworkElement.Name == childName)
+                    {
+                        childrenT = t;
+                        break;
+                    }
+                }
+                else
+                {
+                    childrenT = FindChild<T>(child, childName);
+                    if (childrenT != null)
+                    {
+                        break;
+                    }
+                }
+            }
+
+            return childrenT;
+        }
+
+        public static void FindDropTarget(TreeView tv, out TreeViewItem pItemNode, DragEventArgs pDragEventArgs)
+        {
+            pItemNode = null;
+            var hit = VisualTreeHelper.HitTest(tv, pDragEventArgs.GetPosition(tv));
+            var item = hit.VisualHit;
+            for (; item != null; item = VisualTreeHelper.GetParent(item))
+            {
+                if (item is TreeViewItem)
+                {
+                    var treeItem = item as TreeViewItem;
+
+                    if (treeItem.DataContext is Item)
+                    {                        
+                        pItemNode = treeItem;
+                        break;
+                    }
+                }
+                else if (item == tv)
+                {
+                    Console.WriteLine("Found treeview instance");
+                    break;
+                }
+            }
+        }
+    }
+}

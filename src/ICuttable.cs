@@ -1,0 +1,7 @@
+namespace ContentExplorer
+{
+    public interface ICuttable : IFileEntry
+    {
+        bool IsCut { get; set; }
+    }
+}

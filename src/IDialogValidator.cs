@@ -1,0 +1,7 @@
+namespace ContentExplorer
+{
+    public interface IDialogValidator
+    {
+        string Validate();
+    }
+}

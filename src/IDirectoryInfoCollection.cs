@@ -1,0 +1,9 @@
+namespace ContentExplorer
+{
+    using System.Collections.Generic;
+
+    public interface IDirectoryInfoCollection
+    {
+        List<ContentDirectoryInfo> ContentDirectories { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ContentExplorer
+{
+    using System.IO;
+
+    public interface IFileEntry
+    {
+        FileInfo Info { get; }
+    }
+}

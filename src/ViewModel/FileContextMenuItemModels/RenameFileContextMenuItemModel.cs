@@ -1,0 +1,16 @@
+#region
+
+using ContentExplorer.Content.Model;
+using ContentExplorer.ViewModel.DirectoryContextMenuItemModels;
+using SharedExplorer.Commands;
+
+#endregion
+
+namespace ContentExplorer.ViewModel.FileContextMenuItemModels;
+
+public class RenameFileContextMenuItemModel : RenameContextMenuItemModel
+{
+    public RenameFileContextMenuItemModel()
+    {
+    }
+}

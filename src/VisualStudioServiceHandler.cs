@@ -1,0 +1,219 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows.Threading;
+using ContentExplorer.Content.Listeners;
+using EnvDTE;
+using EnvDTE80;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.PlatformUI;
+using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace ContentExplorer
+{
+	public class VisualStudioServiceHandler
+	{
+		public IServiceProvider ServiceProvider
+		{
+			get => m_serviceProvider;
+			set
+			{
+				m_serviceProvider = value;
+				ThreadHelper.ThrowIfNotOnUIThread();
+
+				InitResourceFiles();
+			}
+		}
+
+		public static VisualStudioServiceHandler Instance
+		{
+			get;
+			private set;
+		}= new VisualStudioServiceHandler();
+
+		static VisualStudioServiceHandler()
+		{
+		}
+
+		VisualStudioServiceHandler()
+		{
+		}
+
+		void InitResourceFiles()
+		{
+			Dispatcher.CurrentDispatcher.VerifyAccess();
+
+			SubscribeToSolutionOpenEvent();
+		}
+
+		public static void RegisterSolutionOpenedAction(System.Action actionIfACSolution, System.Action actionIfNotACSoluton = null)
+		{
+			System.Action action = () => {
+				var solutionsInSolutionDir = Directory.GetFiles(Path.GetDirectoryName(GetSolutionFullName()), "AC.sln", SearchOption.TopDirectoryOnly).ToArray();
+				if (solutionsInSolutionDir.Any())
+				{
+					actionIfACSolution();
+				}
+				else
+				{
+					actionIfNotACSoluton?.Invoke();
+				}
+			};
+
+			var solutionEventsListener = new SolutionEventsListener(Instance.ServiceProvider);
+			solutionEventsListener.AfterSolutionLoaded += () => action();
+
+			if (IsSolutionOpen())
+			{
+				action();
+			}
+		}
+
+		public void SubscribeToSolutionOpenEvent()
+		{
+			ThreadHelper.ThrowIfNotOnUIThread();
+			var dte2 = ServiceProvider.GetService(typeof(DTE)) as DTE2;
+			if (dte2 == null)
+			{
+				return;
+			}
+
+			var solutionEvents = dte2.Events.SolutionEvents;
+			if (solutionEvents == null)
+			{
+				return;
+			}
+
+			solutionEvents.Opened += SolutionEvents_Opened;
+
+			m_vsSolution = ServiceProvider.GetService(typeof(SVsSolution)) as IVsSolution ?? throw new InvalidOperationException();
+			m_vsSolution.AdviseSolutionEvents((IVsSolutionEvents)solutionEvents, out uint _);
+		}
+
+		void SolutionEvents_Opened()
+		{
+			if (m_SolutionOpenCalled)
+			{
+				m_SolutionOpenCalled = false;
+				return;
+			}
+
+			m_SolutionOpenCalled = true;
+
+			ThreadHelper.ThrowIfNotOnUIThread();
+			GetSolutionFullName();
+		}
+
+		public static string GetSolutionFullName()
+		{
+			#pragma warning disable VSTHRD010
+			return GetDte2().Solution?.FullName ?? string.Empty;
+			#pragma warning restore VSTHRD010
+		}
+
+		public static bool IsSolutionOpen()
+		{
+			Dispatcher.CurrentDispatcher.VerifyAccess();
+			return GetDte2().Solution.IsOpen;
+		}
+
+		public static bool IsSolutionBuildNotStarted()
+		{
+			var debugger = GetDte2().Debugger;
+			if (debugger == null)
+			{
+				return false;
+			}
+
+			#pragma warning disable VSTHRD010
+			return debugger.CurrentMode == dbgDebugMode.dbgDesignMode;
+			#pragma warning restore VSTHRD010
+		}
+
+		public static bool IsDocumentOpen(string path)
+		{
+			return GetDte().ItemOperations.IsFileOpen(path, "{FFFFFFFF-FFFF-FFFF-FFFF-FFFFFFFFFFFF}");
+		}
+
+		public static void OpenDocument(string path, bool openToPreview = false)
+		{
+			NewDocumentStateScope preview = null;
+			try
+			{
+				if (openToPreview)
+				{
+					preview = new NewDocumentStateScope(__VSNEWDOCUMENTSTATE.NDS_Provisional, Microsoft.VisualStudio.VSConstants.NewDocumentStateReason.SolutionExplorer);
+				}
+
+				GetDte().ItemOperations.OpenFile(path, "{00000000-0000-0000-0000-000000000000}");
+			}
+			catch (COMException)
+			{
+				// Do nothing
+			}
+			finally
+			{
+				preview?.Dispose();
+			}
+		}
+
+        static readonly object m_closeLock = new object();
+
+		public static void CloseDocument(Func<Document, bool> documentSelector)
+		{
+            lock (m_closeLock)
+            {
+                var documents = GetDte().Documents;
+                try
+                {
+                    for (var x = 0; x < documents.Count; x++)
+                    {
+                        var doc = documents.Item(x + 1);
+                        if (documentSelector(doc))
+                        {
+                            doc.Close(vsSaveChanges.vsSaveChangesPrompt);
+                        }
+                    }
+                }
+                catch (Exception exc) when (exc is COMException || exc is FileNotFoundException)
+                {
+                    // RD-34318: Happens when closing currently open document
+                }
+            }
+		}
+
+		public static ContentExplorerPackage GetContentExplorerPackage()
+		{
+			ThreadHelper.ThrowIfNotOnUIThread();
+			return GetService<ContentExplorerPackage>();
+		}
+
+		public static DTE GetDte()
+		{
+			return GetService<DTE>();
+		}
+
+		public static DTE2 GetDte2()
+		{
+			ThreadHelper.ThrowIfNotOnUIThread();
+			return (DTE2)GetService<DTE>();
+		}
+
+		static T GetService<T>()
+		{
+			var service = (T)Instance.ServiceProvider.GetService(typeof(T));
+			if (service == null)
+			{
+				throw new Exception($"Could not find the service of type {typeof(T)}");
+			}
+
+			return service;
+		}
+
+		IServiceProvider m_serviceProvider;
+		IVsSolution m_vsSolution;
+		bool m_SolutionOpenCalled;
+	}
+}
