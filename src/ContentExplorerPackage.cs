@@ -107,6 +107,30 @@ namespace ContentExplorer
                 comamndID = new CommandID(new Guid(guidGoToWindowCommandPackageCmdSet), (int)GoToWindowToolbarEnum.ShowCaseSensitiveSearching);
                 menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
                 commandService.AddCommand(menuCommand);
+
+                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.Home);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), comamndID);
+                commandService.AddCommand(menuCommand);
+
+                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.Sync);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
+                commandService.AddCommand(menuCommand);
+
+                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.CollapseAll);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), comamndID);
+                commandService.AddCommand(menuCommand);
+
+                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ExpandAll);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), comamndID);
+                commandService.AddCommand(menuCommand);
+
+                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.Preview);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
+                commandService.AddCommand(menuCommand);
+
+                comamndID = new CommandID(new Guid(guidGoToWindowCommandPackageCmdSet), (int)GoToWindowToolbarEnum.Preview);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
+                commandService.AddCommand(menuCommand);
             }
         }
 

@@ -130,7 +130,7 @@ namespace ContentExplorer
 
         private void OnViewLoaded(object sender, RoutedEventArgs e)
         {
-            var window = Window.GetWindow(m_content);
+            var window = System.Windows.Window.GetWindow(m_content);
             if (window != null)
             {
                 if (m_clipboardWatcher != null)
@@ -207,6 +207,7 @@ namespace ContentExplorer
             ContentViewModel = new ContentExplorerTreeViewModel(TreeItemService);
 
             ContentView = new ContentExplorerTreeView();
+            ContentView.Loaded += OnViewLoaded;
             TreeItemService.FetchFiles();
         }
 
@@ -225,6 +226,11 @@ namespace ContentExplorer
                     {
                         ErrorHandler.ThrowOnFailure(frame.CloseFrame(0x10100u));
                     }
+                }
+                else if (args.KeyboardState == GlobalKeyboardHook.KeyboardState.KeyUp && ContentView is ContentExplorerTreeView tree)
+                {
+                    // Hands the tree the keys Visual Studio keeps from it (Del, F2, Ctrl+C/X/V).
+                    tree.OnKeyUp(sender, args);
                 }
             };
         }
@@ -267,6 +273,7 @@ namespace ContentExplorer
         protected override void Dispose(bool disposing)
         {
             m_globalKeyboardHook?.Dispose();
+            m_clipboardWatcher?.Dispose();
 
             // Prevent ContentControl from recreating itself on solution loads after target solution is closed.
             m_package.AfterSolutionLoaded -= AfterSolutionLoaded;

@@ -1,3 +1,4 @@
+using ContentExplorer.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 

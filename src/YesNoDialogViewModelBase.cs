@@ -1,5 +1,4 @@
 using ContentExplorer.Content.Model;
-using ContentExplorer.Dialogs;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;

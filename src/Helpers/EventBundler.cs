@@ -5,6 +5,11 @@ using System.Windows.Threading;
 
 namespace ContentExplorer.Helpers
 {
+    public interface IEventBundler
+    {
+        void Add(object sender, EventArgs e);
+    }
+
     public class EventBundler<TEvent> : IEventBundler where TEvent : EventArgs
     {
         private DispatcherTimer m_timer;

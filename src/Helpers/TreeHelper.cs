@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using ContentExplorer.Content.Model;
-using ContentExplorer.Tool;
 
 namespace ContentExplorer.Helpers
 {

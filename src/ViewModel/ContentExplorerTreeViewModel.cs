@@ -18,7 +18,6 @@ using System.Collections.Concurrent;
 using ContentExplorer.Content.Model;
 using ContentExplorer.Helpers;
 using SharedExplorer.Content.Searches;
-using SharedExplorer.Content.Comparers;
 using ContentExplorer.CreateDialogs;
 using SharedExplorer.FileFilter;
 using SharedExplorer.Helpers;
@@ -273,7 +272,7 @@ namespace ContentExplorer.ViewModel
                     // If we only selected one item and it had its name changed, let's select it
                     if (newFileItem.Info.Exists)
                     {
-                        VisualStudioServiceHandler.OpenDocument(newFileItem.FullPath, isInFront: false);
+                        VisualStudioServiceHandler.OpenDocument(newFileItem.FullPath, openToPreview: false);
                         newFileItem.Show();
                         newFileItem.IsPrimarySelected = true;
                     }
@@ -370,6 +369,9 @@ namespace ContentExplorer.ViewModel
             {
                 case Constants.Home:
                     m_treeItemService.FetchFiles();
+                    break;
+                case Constants.RefreshContent:
+                    RegroupTree();
                     break;
                 case Constants.Sync:
                     DTE2 dte2 = VisualStudioServiceHandler.GetDte2();

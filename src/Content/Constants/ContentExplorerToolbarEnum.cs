@@ -9,7 +9,14 @@ namespace ContentExplorer.Content.Constants
         Sync = 0x1150,
         CollapseAll = 0x1151,
         ExpandAll = 0x1152,
+        RefreshContent = 0x1153,
+        EnableTreeViewVirtualization = 0x1154,
 
         Preview = 0x1155,
+
+        ExpandChildrenOfSelection = 0x1156,
+        ExpandParamChildren = 0x1157,
+        ExpandEventHandlerChildren = 0x1158,
+        ShowSharedInclusions = 0x1159,
     }
 }

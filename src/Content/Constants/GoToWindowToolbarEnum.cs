@@ -5,5 +5,6 @@ namespace ContentExplorer.Content.Constants
         None = 0x0000,
 
         Preview = 0x1155,
+        ShowCaseSensitiveSearching = 0x1156,
     }
 }

@@ -7,7 +7,6 @@
  * it once the pointer has moved far enough.
  */
 using SharedExplorer;
-using ContentExplorer.Builder;
 using ContentExplorer.Components;
 using ContentExplorer.Content;
 using ContentExplorer.Content.Model;
@@ -318,7 +317,7 @@ namespace ContentExplorer.Content.View
 
         #endregion
 
-        private void HandleContextMenuOpening(object sender, System.EventArgs e)
+        private void HandleContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
         }
 

@@ -6,7 +6,6 @@
 using ContentExplorer.Helpers;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
-using ContentExplorer.Content.ViewModels;
 using SharedExplorer.Content.Searches;
 
 namespace ContentExplorer.Content.View

@@ -29,6 +29,7 @@ using EnvDTE;
 using ItemCollection = System.Windows.Controls.ItemCollection;
 using Style = System.Windows.Style;
 using UserControl = System.Windows.Controls.UserControl;
+using Window = System.Windows.Window;
 
 namespace ContentExplorer.Content.View
 {

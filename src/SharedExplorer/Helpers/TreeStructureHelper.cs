@@ -8,7 +8,7 @@ namespace SharedExplorer.Helpers
 		/// <summary>
 		/// Holt alle Knoten die im top Knoten vorhanden sind.
 		/// </summary>
-		public static List<TGroup> GetAllGroups<TGroup>(this TGroup topGroup)
+		public static List<TGroup> GetAllGroups<TGroup>(TGroup topGroup)
 			where TGroup : IGroupResult
 
 		{

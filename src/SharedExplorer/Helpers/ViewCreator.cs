@@ -1,3 +1,4 @@
+using ContentExplorer;
 using ContentExplorer.Components;
 using ContentExplorer.CreateDialogs;
 using ContentExplorer.Helpers;

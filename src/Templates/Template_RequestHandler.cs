@@ -1,0 +1,15 @@
+using System;
+
+namespace FenveLioRD._Module_._ModuleProject_
+{
+	/// <summary>
+	/// Handler of _NameSuffix_ _Name_.
+	/// </summary>
+	public class _Name__NameSuffix_Handler
+	{
+		public void Handle(object request)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

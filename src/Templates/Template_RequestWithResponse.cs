@@ -1,0 +1,18 @@
+using System;
+
+namespace FenveLioRD._Module_._ModuleProject_
+{
+	/// <summary>
+	/// _NameSuffix_ _Name_.
+	/// </summary>
+	public class _Name__NameSuffix_
+	{
+	}
+
+	/// <summary>
+	/// Response to <see cref="_Name__NameSuffix_" />.
+	/// </summary>
+	public class _Name__NameSuffix_Response
+	{
+	}
+}
