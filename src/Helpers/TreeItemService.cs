@@ -175,7 +175,7 @@ namespace ContentExplorer.Helpers
         /// <summary>
         /// Whether the path lies below a module project's Content folder, outside bin, obj and dot folders.
         /// </summary>
-        public static bool IsContentPath(string path)
+        private static bool IsContentPath(string path)
         {
             string[] parts = path.SplitKeepDelimiter(m_moduleFolders);
             if (parts.Length != 3)
