@@ -227,10 +227,12 @@ namespace ContentExplorer
                         ErrorHandler.ThrowOnFailure(frame.CloseFrame(0x10100u));
                     }
                 }
-                else if (args.KeyboardState == GlobalKeyboardHook.KeyboardState.KeyUp && ContentView is ContentExplorerTreeView tree)
+                else if (args.KeyboardState == GlobalKeyboardHook.KeyboardState.KeyUp && ContentView is ContentExplorerTreeView tree
+                    && tree.IsKeyboardFocusWithin && Keyboard.FocusedElement is TreeViewItem)
                 {
-                    // Hands the tree the keys Visual Studio keeps from it (Del, F2, Ctrl+C/X/V).
-                    tree.OnKeyUp(sender, args);
+                    // Hands the tree the keys Visual Studio keeps from it (Del, F2, Ctrl+C/X/V) while a tree item has
+                    // focus, once the hook's callback has returned.
+                    _ = tree.Dispatcher.BeginInvoke(new Action(() => tree.OnKeyUp(sender, args)));
                 }
             };
         }

@@ -39,6 +39,7 @@ namespace ContentExplorer.Helpers
         private readonly ContentFileWatcher m_fileWatcher;
         private readonly object m_lock = new object();
         private Dictionary<string, ContentFileInfo> m_entries = new Dictionary<string, ContentFileInfo>(StringComparer.OrdinalIgnoreCase);
+        private Task m_fetch = Task.CompletedTask;
 
         public TreeItemService(string solutionFullName, bool watchFiles)
         {
@@ -51,24 +52,27 @@ namespace ContentExplorer.Helpers
                 m_fileWatcher.FileChanged_OnEntryUpdate += OnFileSystemChanged;
                 m_fileWatcher.OnDirectoryChanged += OnFileSystemChanged;
             }
+
+            FetchFiles();
         }
 
         public IEnumerable<string> ModulePaths => GetAllItems().Select(x => x.ModuleInfo.ModulePath).Distinct();
         public IEnumerable<string> ModuleProjects => GetAllItems().Select(x => x.ModuleInfo.ModuleProject).Distinct();
 
         /// <summary>
-        /// Scans the solution folder on a background task; <see cref="ItemCollectionRefreshing"/> hands the task on at once.
+        /// Scans the solution folder on a background task, after any earlier scan; <see cref="ItemCollectionRefreshing"/>
+        /// hands the task on at once.
         /// </summary>
         public void FetchFiles()
         {
-            Task task = Task.Run(() =>
+            Task task = m_fetch = m_fetch.ContinueWith(_ =>
             {
                 var entries = Scan(m_rootPath).ToDictionary(x => x.Info.FullName, StringComparer.OrdinalIgnoreCase);
                 lock (m_lock)
                 {
                     m_entries = entries;
                 }
-            });
+            }, TaskScheduler.Default);
 
             ItemCollectionRefreshing?.Invoke(task);
         }

@@ -14,6 +14,13 @@ namespace ContentExplorer.Tests
         public async Task FetchFiles_FindsTheFilesAndFoldersBelowContent()
         {
             using var solution = new TestSolution();
+            var unasked = new TreeItemService(solution.SolutionFile, false);
+            for (int i = 0; i < 500 && unasked.GetAllItems().Count == 0; i++)
+            {
+                await Task.Delay(10);
+            }
+            Assert.Equal(15, unasked.GetAllItems().Count);
+
             var service = await solution.FetchAsync();
             var items = service.GetAllItems().ToDictionary(x => x.Info.FullName);
 
