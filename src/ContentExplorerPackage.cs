@@ -136,7 +136,7 @@ namespace ContentExplorer
 
         private void OnACSolutionOpened()
         {
-            TreeItemService = TreeItemService ?? new TreeItemService(VisualStudioServiceHandler.GetSolutionFullName(), true);
+            TreeItemService = new TreeItemService(VisualStudioServiceHandler.GetSolutionFullName(), true);
             AfterSolutionLoaded?.Invoke(true);
         }
 
@@ -148,7 +148,7 @@ namespace ContentExplorer
 
         public void RegisterMenuCommandHandler(Guid handlerId, Action<int, bool?> action)
         {
-            m_customToolBarClick.Add(handlerId, action);
+            m_customToolBarClick[handlerId] = action;
         }
 
         private enum MenuButtonCommandType

@@ -84,7 +84,7 @@ namespace ContentExplorer
 		/// </summary>
 		/// <param name="filePath">File path that contains exactly one "FenveLioRD\Module\" or "FenveLioRD\Modules\" part</param>
 		/// <param name="directoryToIgnore">Directory name left out of the module structure</param>
-		/// <returns>Module information, or null if the path contains no module folder</returns>
+		/// <returns>Module information, or null if the path contains no module folder or no project folder below its module</returns>
 		public static ModuleInfo Create(string filePath, string directoryToIgnore = "Content")
 		{
 			var moduleFolderNames = m_moduleFolderNames.Select(module => $"{Path.Combine("FenveLioRD", module)}{Path.DirectorySeparatorChar}").ToArray();
@@ -103,6 +103,11 @@ namespace ContentExplorer
 
 			var projDir = fileDirContents[2];
 			var nonRelevantParts = projDir.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries).ToList();
+			if (nonRelevantParts.Count < 2)
+			{
+				return null;
+			}
+
 			string moduleProject = nonRelevantParts[1];
 			nonRelevantParts.RemoveAt(1);
 

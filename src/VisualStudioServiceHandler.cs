@@ -80,7 +80,8 @@ namespace ContentExplorer
 				return;
 			}
 
-			var solutionEvents = dte2.Events.SolutionEvents;
+			// Kept in a field: the Opened handler lives only as long as the events object it was added to.
+			var solutionEvents = m_solutionEvents = dte2.Events.SolutionEvents;
 			if (solutionEvents == null)
 			{
 				return;
@@ -168,9 +169,10 @@ namespace ContentExplorer
                 var documents = GetDte().Documents;
                 try
                 {
-                    for (var x = 0; x < documents.Count; x++)
+                    // From the last document down, so closing one does not move the next one onto its index.
+                    for (var x = documents.Count; x > 0; x--)
                     {
-                        var doc = documents.Item(x + 1);
+                        var doc = documents.Item(x);
                         if (documentSelector(doc))
                         {
                             doc.Close(vsSaveChanges.vsSaveChangesPrompt);
@@ -214,6 +216,7 @@ namespace ContentExplorer
 
 		IServiceProvider m_serviceProvider;
 		IVsSolution m_vsSolution;
+		SolutionEvents m_solutionEvents;
 		bool m_SolutionOpenCalled;
 	}
 }

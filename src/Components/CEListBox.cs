@@ -43,7 +43,7 @@ namespace ContentExplorer.Components
         {
             if (e.Property.Name == "SelectedItemsBindable")
             {
-                var items = SelectedItemsBindable.ToList();
+                var items = SelectedItemsBindable?.ToList() ?? new List<string>();
                 SelectedItems.Clear();
                 foreach (var item in items)
                 {

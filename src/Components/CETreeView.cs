@@ -92,7 +92,7 @@ namespace ContentExplorer.Components
                         else if (SelectedItem is IDirectoryInfoCollection collection
                           && collection?.ContentDirectories?.Any() == true)
                         {
-                            box.Text = System.IO.Path.GetFileNameWithoutExtension(collection.ContentDirectories.First().FullName);
+                            box.Text = System.IO.Path.GetFileName(collection.ContentDirectories.First().FullName);
                         }
 
                         box.SelectAll();

@@ -101,13 +101,12 @@ namespace ContentExplorer.Helpers
                         break;
                     }
                 }
-                else
+
+                // Not the child sought, but its children may hold it, even below a child of the same type.
+                childrenT = FindChild<T>(child, childName);
+                if (childrenT != null)
                 {
-                    childrenT = FindChild<T>(child, childName);
-                    if (childrenT != null)
-                    {
-                        break;
-                    }
+                    break;
                 }
             }
 

@@ -338,17 +338,27 @@ namespace ContentExplorer.Helpers
         /// <param name="newName">The new name.</param>
         public static void RenameByDirectoryItem(IEnumerable<Item> items, string oldName, string newName)
         {
+            // Only whole folder names of the path change, not names that merely contain the old one.
+            string Rename(string path)
+            {
+                var separator = System.IO.Path.DirectorySeparatorChar;
+                return string.Join(separator.ToString(), path.Split(separator).Select(x => x == oldName ? newName : x));
+            }
+
             foreach (var item in items)
             {
                 if (item is DirectoryItem directoryItem)
                 {
-                    directoryItem.Name = newName;
-                    directoryItem.Path = directoryItem.Path.Replace(oldName, newName);
+                    if (directoryItem.Name == oldName)
+                    {
+                        directoryItem.Name = newName;
+                    }
+                    directoryItem.Path = Rename(directoryItem.Path);
                     RenameByDirectoryItem(directoryItem.Items, oldName, newName);
                 }
                 else if (item is FileItem fileItem)
                 {
-                    fileItem.Path = fileItem.Path.Replace(oldName, newName);
+                    fileItem.Path = Rename(fileItem.Path);
                 }
             }
         }

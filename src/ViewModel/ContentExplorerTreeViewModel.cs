@@ -37,13 +37,17 @@ namespace ContentExplorer.ViewModel
         private List<TreeFileItemViewModel> m_fileItems = new List<TreeFileItemViewModel>();
         private List<TreeDirectoryItemViewModel<TreeFileItemViewModel>> m_directoryItems => GetAllGroups<TreeDirectoryItemViewModel<TreeFileItemViewModel>>(TreeTopDir);
         private LoadingUIHandler m_loadingUIHandler = new LoadingUIHandler();
+        private WindowEvents m_windowEvents;
         private List<TreeItemViewModelBase> m_allItems
         {
             get
             {
-                List<TreeItemViewModelBase> all = new List<TreeItemViewModelBase>(m_fileItems);
-                all.AddRange(m_directoryItems);
-                return all;
+                lock (m_fileItemsLock)
+                {
+                    List<TreeItemViewModelBase> all = new List<TreeItemViewModelBase>(m_fileItems);
+                    all.AddRange(m_directoryItems);
+                    return all;
+                }
             }
         }
 
@@ -203,7 +207,10 @@ namespace ContentExplorer.ViewModel
         private void ReorderItems(bool raisePropertyChanged = true)
         {
             SelectedSortOption.SortItems(TreeTopDir);
-            RaisePropertyChanged(nameof(TreeTopDir));
+            if (raisePropertyChanged)
+            {
+                RaisePropertyChanged(nameof(TreeTopDir));
+            }
         }
 
         private void DeselectAllDirs()
@@ -266,7 +273,7 @@ namespace ContentExplorer.ViewModel
                 DeselectAllDirs();
                 RegroupTree();
 
-                if (data.Count == 1
+                if (data.Count == 1 && newFileItem != null
                     && data.First().RefreshedItem.Info.FullName != data.First().OldFullPath)
                 {
                     // If we only selected one item and it had its name changed, let's select it
@@ -296,7 +303,10 @@ namespace ContentExplorer.ViewModel
                     ResetItems();
                 });
             }
-            catch (Exception) { /* Null Reference Exceptions can occur due to a race condition with the loading element not always being in the tree yet. */ }
+            catch (Exception ex)
+            {
+                ExceptionHelper.ReportException(ex);
+            }
         }
 
         private void TreeItemService_OnItemRemoved(List<string> deletedFileFullNames)
@@ -375,13 +385,15 @@ namespace ContentExplorer.ViewModel
                     break;
                 case Constants.Sync:
                     DTE2 dte2 = VisualStudioServiceHandler.GetDte2();
+                    // Kept in a field: the handler lives only as long as the events object it was added to.
+                    m_windowEvents = m_windowEvents ?? dte2.Events.WindowEvents[null];
                     if (isToggleCommandChecked.HasValue && isToggleCommandChecked.Value)
                     {
-                        dte2.Events.WindowEvents[null].WindowActivated += OnWindowActivated;
+                        m_windowEvents.WindowActivated += OnWindowActivated;
                     }
                     else if (isToggleCommandChecked.HasValue && !isToggleCommandChecked.Value)
                     {
-                        dte2.Events.WindowEvents[null].WindowActivated -= OnWindowActivated;
+                        m_windowEvents.WindowActivated -= OnWindowActivated;
                     }
                     SyncTreeWithAciveDocument();
                     break;
@@ -539,7 +551,10 @@ namespace ContentExplorer.ViewModel
             m_treeItemService.ItemsRefreshed -= TreeItemService_OnItemsRefreshed;
             m_treeItemService.OnFileChangedBeforeEntryUpdate -= TreeItemService_OnFileChangedBeforeEntryUpdate;
             CESettings.OnSettingsChanged -= CESettings_OnSettingsChanged;
-            VisualStudioServiceHandler.GetDte2().Events.WindowEvents[null].WindowActivated -= OnWindowActivated;
+            if (m_windowEvents != null)
+            {
+                m_windowEvents.WindowActivated -= OnWindowActivated;
+            }
         }
 
         private class TreeItemState

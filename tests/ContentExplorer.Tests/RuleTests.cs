@@ -31,6 +31,7 @@ namespace ContentExplorer.Tests
             Assert.Equal(("Old", "Client", true), (legacy.MainModule, legacy.ModuleProject, legacy.IsLegacy));
 
             Assert.Null(ModuleInfo.Create(Path.Combine(Root, "Other", "Sales", "Server", "Content", "A.xml")));
+            Assert.Null(ModuleInfo.Create(ModulePath("Module", "Sales")));
             Assert.Throws<NotSupportedException>(() => ModuleInfo.Create(ModulePath("Module", "Sales", "Server", "FenveLioRD", "Module", "B", "Server", "A.xml")));
         }
 
@@ -87,6 +88,11 @@ namespace ContentExplorer.Tests
 
             Assert.Equal(new[] { b, c, a }, new[] { a, b, c }.OrderBy(x => x, new TreeDirectoryItemModuleThenNameComparer()));
             Assert.Equal(new[] { c, a, b }, new[] { a, b, c }.OrderBy(x => x, new TreeDirectoryItemModuleProjectThenNameComparer()));
+
+            // Folders outside any module fall back to their names.
+            var d = new TreeDirectoryItemViewModel<TreeFileItemViewModel> { Key = "D" };
+            d.ContentDirectories.Add(new ContentDirectoryInfo(Path.Combine(Root, "Other", "D")));
+            Assert.True(new TreeDirectoryItemModuleProjectThenNameComparer().Compare(d, Node("E")) < 0);
 
             c.ExplicitGroupIdentifier = "0";
             Assert.Equal(new[] { c, a, b }, new[] { a, b, c }.OrderBy(x => x, new TreeDirectoryItemNameComparer()));

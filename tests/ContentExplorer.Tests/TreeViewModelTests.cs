@@ -159,6 +159,12 @@ namespace ContentExplorer.Tests
                 new object[] { new List<FileSystemEventArgs> { new FileSystemEventArgs(WatcherChangeTypes.Created, solution.Content("Stock", "Client", "Views"), "ZebraEntity.xml") } });
             Assert.False(File.Exists(zebra.FullPath));
             Assert.True(File.Exists(solution.Content("Stock", "Client", "Views", "ZebraEntity.xml")));
+
+            // A renamed entry that the tree does not hold leaves the tree as it is.
+            var renamed = new ContentFileInfo(solution.Content("Stock", "Client", "Views", "Pear.xml"), null, null);
+            typeof(ContentExplorerTreeViewModel).GetMethod("TreeItemService_OnItemsRefreshed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewModel,
+                new object[] { new List<TreeItemService.ItemRefreshedData> { new TreeItemService.ItemRefreshedData(solution.Content("Stock", "Client", "Views", "Plum.xml"), renamed) } });
+            Assert.Equal(new[] { "KiwiCardView.xml" }, Names(TestSolution.Group(viewModel, "Views")));
         }
     }
 }

@@ -91,11 +91,11 @@ namespace ContentExplorer.Content.Converters
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // A checked button returns its parameter as the new source value. An unchecked one
-            // returns null, and any non-bool value throws ArgumentException.
+            // leaves the source as it is, and any non-bool value throws ArgumentException.
             if (value is bool)
             {
                 var boolValue = (bool)value;
-                return !boolValue ? null : parameter;
+                return !boolValue ? Binding.DoNothing : parameter;
             }
             else throw new ArgumentException();
         }

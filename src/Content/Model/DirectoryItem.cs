@@ -170,7 +170,7 @@ namespace ContentExplorer.Content.Model
         /// <summary>
         /// Deep copy of a node with children. Each ExpandedFileItem child is copied recursively if
         /// it has children of its own, and otherwise gets a fresh empty collection. Children of any
-        /// other type are not carried into the clone.
+        /// other type go through Item.Clone.
         /// </summary>
         public ExpandedFileItem EFIClone()
         {
@@ -192,6 +192,10 @@ namespace ContentExplorer.Content.Model
                         var cloneEFI = efi.ShallowClone();
                         clone.Items.Add(cloneEFI);
                     }
+                }
+                else
+                {
+                    clone.Items.Add(item.Clone());
                 }
             }
 
@@ -228,9 +232,9 @@ namespace ContentExplorer.Content.Model
         }
 
         /// <summary>
-        /// Recursively copies the subtree. Directories go through DIClone and expanded files with
-        /// children through EFIClone. Everything else, including expanded files with no children,
-        /// goes through Item.Clone.
+        /// Recursively copies the subtree. Directories go through DIClone and expanded files
+        /// through EFIClone, so each gets its own Items collection. Everything else goes through
+        /// Item.Clone.
         /// </summary>
         public DirectoryItem DIClone()
         {
@@ -249,12 +253,9 @@ namespace ContentExplorer.Content.Model
                     }
                     if (item is ExpandedFileItem efi)
                     {
-                        if(efi.Items.Count > 0)
-                        {
-                            var cloneEFI = efi.EFIClone();
-                            clone.Items.Add(cloneEFI);
-                            continue;
-                        }
+                        var cloneEFI = efi.EFIClone();
+                        clone.Items.Add(cloneEFI);
+                        continue;
                     }
                     var cloneItem = item.Clone();
                     clone.Items.Add(cloneItem);

@@ -22,14 +22,14 @@ namespace ContentExplorer.Content.Model
 
 			if (areModulesTheSame_x && areModulesTheSame_y)
 			{
-				int? result = x.ContentDirectories.First().Module?.ModuleProject.CompareTo(y.ContentDirectories.First().Module?.ModuleProject);
+				int result = x.ContentDirectories.First().Module?.ModuleProject.CompareTo(y.ContentDirectories.First().Module?.ModuleProject) ?? 0;
 				if (result != 0)
 				{
-					return result.Value;
+					return result;
 				}
 			}
-			// Reached when the module projects compare equal or when both nodes span several
-			// projects.
+			// Reached when the module projects compare equal, when the first node has no module or
+			// when both nodes span several projects.
 			return x.DisplayName.CompareTo(y.DisplayName);
 		}
 	}

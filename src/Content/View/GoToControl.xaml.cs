@@ -443,7 +443,8 @@ namespace ContentExplorer.Content.View
         /// <returns></returns>
         internal static double fh(string value, IEnumerable<string> searchWords)
         {
-            // Adds the length of each word found in value, using a case-sensitive comparison, and
+            // Adds the length of each word found in value, which then loses the match so that its
+            // characters count once, using a case-sensitive comparison, and
             // returns the total as a percentage of value's length using integer division. For
             // example, "GoToControl" with ["Control"] gives 7 * 100 / 11 = 63. The regex match
             // ignores case but this does not, so "control" scores 0 against "GoToControl". An
@@ -461,7 +462,7 @@ namespace ContentExplorer.Content.View
                 var indx = value.IndexOf(str, StringComparison.Ordinal);
                 if (indx != -1)
                 {
-                    value.Remove(indx, str.Length);
+                    value = value.Remove(indx, str.Length);
                     score += str.Length; //Back to power if needed
                 }
             }
