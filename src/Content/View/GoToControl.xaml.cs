@@ -443,9 +443,9 @@ namespace ContentExplorer.Content.View
         /// <returns></returns>
         internal static double fh(string value, IEnumerable<string> searchWords)
         {
-            // Adds the length of each word found in value, which then loses the match so that its
-            // characters count once, using a case-sensitive comparison, and
-            // returns the total as a percentage of value's length using integer division. For
+            // Adds the length of each word found in value, using a case-sensitive comparison, and
+            // removes the match from value so that its characters count only once. Returns the
+            // total as a percentage of value's length using integer division. For
             // example, "GoToControl" with ["Control"] gives 7 * 100 / 11 = 63. The regex match
             // ignores case but this does not, so "control" scores 0 against "GoToControl". An
             // empty value returns 0 before any division.
