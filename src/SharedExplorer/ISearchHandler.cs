@@ -2,7 +2,7 @@ namespace SharedExplorer.Content.Searches
 {
 	public interface ISearchHandler
 	{
-		void HandlSearch(string searchText);
+		void HandleSearch(string searchText);
 		void ClearSearch();
 	}
 }

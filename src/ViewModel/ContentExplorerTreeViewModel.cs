@@ -531,7 +531,7 @@ namespace ContentExplorer.ViewModel
             file.RenameFileCommand = new ContentExplorer.Commands.RenameFileCommand(file, m_treeItemService);
         }
 
-        public void HandlSearch(string searchText)
+        public void HandleSearch(string searchText)
         {
             SearchText = searchText;
             RegroupTree();

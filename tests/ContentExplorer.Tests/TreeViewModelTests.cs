@@ -70,7 +70,7 @@ namespace ContentExplorer.Tests
             viewModel.SelectedModuleFilters = new SelectableObjComboBox[0];
             Assert.Equal(4, Names(viewModel.TreeTopDir).Length);
 
-            viewModel.HandlSearch("APPLE");
+            viewModel.HandleSearch("APPLE");
             Assert.Equal(new[] { "Entities" }, Names(viewModel.TreeTopDir));
             Assert.Equal(new[] { "Filters", "AppleEntity.xml" }, Names(TestSolution.Group(viewModel, "Entities")));
             Assert.All(AllGroups(viewModel), x => Assert.True(x.IsExpanded));

@@ -38,7 +38,7 @@ namespace ContentExplorer.Content.Converters
             throw new NotImplementedException();
         }
 
-        private static string GetFilePathByType(string path)
+        private static string GetIconUriByExtension(string path)
         {
             if (path == null)
             {
@@ -70,7 +70,7 @@ namespace ContentExplorer.Content.Converters
         {
             if (path == null)
             {
-                return GetFilePathByType(path);
+                return GetIconUriByExtension(path);
             }
 
             string iconUri;
@@ -129,7 +129,7 @@ namespace ContentExplorer.Content.Converters
             }
             else
             {
-                iconUri = GetFilePathByType(path);
+                iconUri = GetIconUriByExtension(path);
             }
 
             return iconUri;

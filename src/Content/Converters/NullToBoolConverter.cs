@@ -22,9 +22,9 @@ namespace ContentExplorer.Content.Converters
     public class NullToBoolConverter : IValueConverter
     {
         /// <summary>
-        /// Returns true for a non-null value, or false if the parameter string contains "n". Worked
-        /// case: invert false and value non-null gives !(true == false), which is true; invert true
-        /// gives false.
+        /// Returns true for a non-null value and false for null; a parameter string that contains
+        /// "n" inverts the result. Worked case: invert false and value non-null gives
+        /// true != false, which is true; invert true gives false.
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -35,7 +35,7 @@ namespace ContentExplorer.Content.Converters
                 invert = str.Contains("n");
             }
 
-            return !((value != null) == invert);
+            return (value != null) != invert;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -92,10 +92,9 @@ namespace ContentExplorer.Content.Converters
         {
             // A checked button returns its parameter as the new source value. An unchecked one
             // leaves the source as it is, and any non-bool value throws ArgumentException.
-            if (value is bool)
+            if (value is bool isChecked)
             {
-                var boolValue = (bool)value;
-                return !boolValue ? Binding.DoNothing : parameter;
+                return isChecked ? parameter : Binding.DoNothing;
             }
             else throw new ArgumentException();
         }
@@ -139,10 +138,10 @@ namespace ContentExplorer.Content.Converters
         {
             // values[0] is the display text and values[1] is the search text. If either is not a
             // string, the result is null.
-            var str = values[0] as string;
-            var strToFind = values[1] as string;
+            var text = values[0] as string;
+            var searchText = values[1] as string;
 
-            if (str == null || strToFind == null)
+            if (text == null || searchText == null)
             {
                 return null;
             }
@@ -150,35 +149,35 @@ namespace ContentExplorer.Content.Converters
             {
                 // Only the first match is found, ignoring case. An empty search string matches at
                 // index 0, so the whole text ends up in the last run.
-                var indx = str.IndexOf(strToFind, StringComparison.OrdinalIgnoreCase);
+                var index = text.IndexOf(searchText, StringComparison.OrdinalIgnoreCase);
 
-                if (indx == -1)
+                if (index == -1)
                 {
                     return new TextBlock
                     {
-                        Text = str
+                        Text = text
                     };
                 }
                 else
                 {
-                    // Example: "GoToControl" searched for "control" gives index 4, so part0 is
-                    // "GoTo", part1 is "Control" and part2 is "". Only part1 gets the highlight
+                    // Example: "GoToControl" searched for "control" gives index 4, so before is
+                    // "GoTo", match is "Control" and after is "". Only match gets the highlight
                     // brushes.
-                    var part0 = str.Substring(0, indx);
-                    var part1 = str.Substring(indx, strToFind.Length);
-                    var part2 = str.Substring(indx + strToFind.Length);
+                    var before = text.Substring(0, index);
+                    var match = text.Substring(index, searchText.Length);
+                    var after = text.Substring(index + searchText.Length);
 
                     return new TextBlock
                     {
                         Inlines =
                         {
-                            new Run(part0),
-                            new Run(part1)
+                            new Run(before),
+                            new Run(match)
                             {
                                 Background = new SolidColorBrush(Colors.LightGoldenrodYellow),
                                 Foreground = new SolidColorBrush(Colors.Black)
                             },
-                            new Run(part2)
+                            new Run(after)
                         }
                     };
                 }

@@ -12,11 +12,7 @@ namespace ContentExplorer.Content.Model
 	{
 		bool IEqualityComparer<object>.Equals(object x, object y)
 		{
-			if (x.GetType() == y.GetType())
-			{
-				return true;
-			}
-			return false;
+			return x.GetType() == y.GetType();
 		}
 
 		public int GetHashCode(object obj)

@@ -47,7 +47,7 @@ namespace ContentExplorer.Content.Model
 			int contextMenuGroupIndex, int maxSimultaneousExecutions = int.MaxValue) where TContextMenu : IContextMenuItem
 		{
 			Type type = typeof(TContextMenu);
-			if (m_dict.TryGetValue(type, out CommandData data))
+			if (m_dict.ContainsKey(type))
 			{
 				m_dict[type] = new CommandData(command, contextMenuGroupIndex, maxSimultaneousExecutions);
 				return;

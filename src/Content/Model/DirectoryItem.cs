@@ -172,7 +172,7 @@ namespace ContentExplorer.Content.Model
         /// it has children of its own, and otherwise gets a fresh empty collection. Children of any
         /// other type go through Item.Clone.
         /// </summary>
-        public ExpandedFileItem EFIClone()
+        public ExpandedFileItem DeepClone()
         {
             var clone = (ExpandedFileItem)this.MemberwiseClone();
             // Replaces the reference left by MemberwiseClone, so adding to the clone does not
@@ -184,7 +184,7 @@ namespace ContentExplorer.Content.Model
                 {
                     if (efi.Items.Count > 0)
                     {
-                        var cloneEFI = efi.EFIClone();
+                        var cloneEFI = efi.DeepClone();
                         clone.Items.Add(cloneEFI);
                     }
                     else
@@ -232,11 +232,11 @@ namespace ContentExplorer.Content.Model
         }
 
         /// <summary>
-        /// Recursively copies the subtree. Directories go through DIClone and expanded files
-        /// through EFIClone, so each gets its own Items collection. Everything else goes through
+        /// Recursively copies the subtree. Directories and expanded files go through their own
+        /// DeepClone, so each gets its own Items collection. Everything else goes through
         /// Item.Clone.
         /// </summary>
-        public DirectoryItem DIClone()
+        public DirectoryItem DeepClone()
         {
             var clone = (DirectoryItem)this.MemberwiseClone();
             clone.Items = new ObservableCollection<Item>();
@@ -246,14 +246,14 @@ namespace ContentExplorer.Content.Model
                 {
                     if (item is DirectoryItem di)
                     {
-                        var cloneDI = di.DIClone();
+                        var cloneDI = di.DeepClone();
                         clone.Items.Add(cloneDI);
                         // Skips the generic Clone below so the same child is not added twice.
                         continue;
                     }
                     if (item is ExpandedFileItem efi)
                     {
-                        var cloneEFI = efi.EFIClone();
+                        var cloneEFI = efi.DeepClone();
                         clone.Items.Add(cloneEFI);
                         continue;
                     }
@@ -265,18 +265,17 @@ namespace ContentExplorer.Content.Model
         }
 
         /// <summary>
-        /// Unlike DIClone, the copy keeps the same Items collection, so changes to its children
+        /// Unlike DeepClone, the copy keeps the same Items collection, so changes to its children
         /// show in the source too.
         /// </summary>
         public DirectoryItem ShallowClone()
         {
-            var clone = (DirectoryItem)this.MemberwiseClone();
-            return clone;
+            return (DirectoryItem)this.MemberwiseClone();
         }
     }
 
     /// <summary>
-    /// DIClone on this type still yields a VirtualDirectoryItem, because MemberwiseClone keeps the
+    /// DeepClone on this type still yields a VirtualDirectoryItem, because MemberwiseClone keeps the
     /// runtime type and copies the Type field.
     /// </summary>
     public class VirtualDirectoryItem : DirectoryItem

@@ -63,7 +63,7 @@ namespace ContentExplorer.Content.Model
     }
 
     /// <summary>
-    /// Comparer for ITreeFileItems by module very and then by name
+    /// Comparer for ITreeFileItems by module first and then by name
     /// </summary>
     public class TreeFileItemModuleThenNameComparer : Comparer<SharedExplorer.TreeFileItemViewModel>
     {
@@ -82,7 +82,7 @@ namespace ContentExplorer.Content.Model
     }
 
     /// <summary>
-    /// Comparer for ITreeFileItems by module project very and then by name
+    /// Comparer for ITreeFileItems by module project first and then by name
     /// </summary>
     public class TreeFileItemModuleProjectThenNameComparer : Comparer<SharedExplorer.TreeFileItemViewModel>
     {

@@ -33,7 +33,7 @@ namespace ContentExplorer.Content.Model
     }
 
     /// <summary>
-    /// Comparer for TreeDirectoryItemViewModel by module very and then by name
+    /// Comparer for TreeDirectoryItemViewModel by module first and then by name
     /// </summary>
     public class TreeDirectoryItemModuleThenNameComparer : TreeDirectoryComparerBase<SharedExplorer.TreeDirectoryItemViewModel>
     {

@@ -44,12 +44,12 @@ namespace ContentExplorer.Content.View
 
         private void ComboboxPreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (sender is CheckBox cbi)
+            if (sender is CheckBox checkBox)
             {
                 // The check box is toggled here by hand because the press is marked handled; a
                 // null state stays null, and the list is reopened so several options can be picked
                 // in one go.
-                cbi.IsChecked = cbi.IsChecked == null ? null : !(bool)cbi.IsChecked;
+                checkBox.IsChecked = !checkBox.IsChecked;
                 cbModules.IsDropDownOpen = true;
                 e.Handled = true;
 
@@ -61,11 +61,11 @@ namespace ContentExplorer.Content.View
             // apart.
             if (sender is Button button)
             {
-                foreach (var model in cbModules.Items)
+                foreach (SelectableObjComboBox model in cbModules.Items)
                 {
-                    if (((SelectableObjComboBox)model).Name == button.Content.ToString())
+                    if (model.Name == button.Content.ToString())
                     {
-                        ((SelectableObjComboBox)model).IsSelected = !((SelectableObjComboBox)model).IsSelected;
+                        model.IsSelected = !model.IsSelected;
                         break;
                     }
                 }
@@ -83,8 +83,8 @@ namespace ContentExplorer.Content.View
             {
                 // Empties the summary and bubbles ClearButtonClick before the flags are reset.
                 tbObjects.Text = string.Empty;
-                var voteArgs = new RoutedEventArgs(ClearButtonClickEvent);
-                this.RaiseEvent(voteArgs);
+                var clearArgs = new RoutedEventArgs(ClearButtonClickEvent);
+                this.RaiseEvent(clearArgs);
             }
 
             // Options must be set here, since Where on a null collection throws.
@@ -104,8 +104,8 @@ namespace ContentExplorer.Content.View
             // DropDownClosed is raised only when the list is really shut.
             if (ClearButtonClickEvent != null && !cbModules.IsDropDownOpen)
             {
-                var voteArgs = new RoutedEventArgs(DropDownClosedEvent);
-                this.RaiseEvent(voteArgs);
+                var closedArgs = new RoutedEventArgs(DropDownClosedEvent);
+                this.RaiseEvent(closedArgs);
             }
 
             var selectedOptions = new List<SelectableObjComboBox>();
@@ -176,11 +176,7 @@ namespace ContentExplorer.Content.View
             DependencyProperty.Register("SelectedItems",
                 typeof(ObservableCollection<SelectableObjComboBox>),
                 typeof(ComboboxWithMultiselect),
-                new PropertyMetadata(new PropertyChangedCallback((obj, args) =>
-                {
-                    var thisControl = ((ComboboxWithMultiselect)obj);
-                    thisControl.RefreshTextBoxText();
-                })));
+                new PropertyMetadata((obj, args) => ((ComboboxWithMultiselect)obj).RefreshTextBoxText()));
 
         public ObservableCollection<SelectableObjComboBox> SelectedItems
         {

@@ -9,6 +9,7 @@
 using SharedExplorer;
 using ContentExplorer.Components;
 using ContentExplorer.Content;
+using ContentExplorer.Content.Constants;
 using ContentExplorer.Content.Model;
 using ContentExplorer.Helpers;
 using Microsoft.VisualStudio.PlatformUI;
@@ -86,7 +87,7 @@ namespace ContentExplorer.Content.View
 
             // The virtual key code is mapped to a WPF Key and the timestamp cast to int, and the
             // args are tagged as a KeyDown event.
-            var e1 = new KeyEventArgs(
+            var keyEventArgs = new KeyEventArgs(
                  Keyboard.PrimaryDevice,
                  Keyboard.PrimaryDevice.ActiveSource,
                  (int)e.KeyboardData.TimeStamp,
@@ -96,11 +97,11 @@ namespace ContentExplorer.Content.View
             // source; otherwise the source is left unset.
             if (this.IsKeyboardFocusWithin)
             {
-                var container = DirectoryTreeView.GetContainers();
-                e1.Source = container.FirstOrDefault(x=>x.IsSelected);
+                var containers = DirectoryTreeView.GetContainers();
+                keyEventArgs.Source = containers.FirstOrDefault(x=>x.IsSelected);
             }
 
-            DirectoryTreeView.OnKeyUp(sender, e1);
+            DirectoryTreeView.OnKeyUp(sender, keyEventArgs);
         }
 
         /// <summary>
@@ -114,13 +115,12 @@ namespace ContentExplorer.Content.View
 
         public void OnTreeViewSelectionChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            //Select all // ctrl+A
-            var is_CTRL_Key_Press = Keyboard.IsKeyDown(Key.LeftCtrl);
+            var isLeftCtrlPressed = Keyboard.IsKeyDown(Key.LeftCtrl);
 
             // Holding left Ctrl suppresses the open; right Ctrl is not checked.
             if (e.NewValue is IFileEntry model
                 && this.m_isEnablePreviewSelected
-                && !is_CTRL_Key_Press
+                && !isLeftCtrlPressed
             )
             {
                 // Passes true as the second argument, while the Enter and double-click paths pass
@@ -148,16 +148,16 @@ namespace ContentExplorer.Content.View
 
             if (this.IsDragging)
             {
-                var curPos = e.GetPosition(null);
+                var currentPosition = e.GetPosition(null);
                 // Offset from the press point: starting at (100, 50) and now at (104, 58) gives
                 // (-4, -8), and with a 4-pixel vertical minimum the 8 exceeds it and the drag
                 // begins.
-                var v = this.DraggingStartPoint - curPos;
+                var offset = this.DraggingStartPoint - currentPosition;
 
                 if (e.LeftButton == MouseButtonState.Pressed)
                 {
-                    if (Math.Abs(v.X) > SystemParameters.MinimumHorizontalDragDistance ||
-                        Math.Abs(v.Y) > SystemParameters.MinimumVerticalDragDistance)
+                    if (Math.Abs(offset.X) > SystemParameters.MinimumHorizontalDragDistance ||
+                        Math.Abs(offset.Y) > SystemParameters.MinimumVerticalDragDistance)
                     {
                         // The dragged item is the tree's selected item, found through TreeHelper,
                         // and nothing starts when none is selected.
@@ -207,11 +207,11 @@ namespace ContentExplorer.Content.View
                 // one stays unhandled.
                 switch (tvItem.Header)
                 {
-                    case IGroupResult:
+                    case IGroupResult group:
                     {
                         // If the original source of the event is a TreeViewItem and the key
                         // returned was the Return Key the toggle the expanded state of the tree item.
-                        if (((IGroupResult)tvItem.Header).AllItems.Any())
+                        if (group.AllItems.Any())
                         {
                             tvItem.IsExpanded = !tvItem.IsExpanded;
                         }
@@ -286,9 +286,9 @@ namespace ContentExplorer.Content.View
                     {
                         // Same rules as Enter: groups toggle only if they have items, and files
                         // open only with an extension.
-                        case IGroupResult:
+                        case IGroupResult group:
                         {
-                            if (((IGroupResult)item.Header).AllItems.Any())
+                            if (group.AllItems.Any())
                             {
                                 item.IsExpanded = !item.IsExpanded;
                             }
@@ -324,7 +324,7 @@ namespace ContentExplorer.Content.View
         internal void ToolBarMenuClicked(int commandId)
         {
             // Only this one command id toggles preview-on-select; every other id is ignored.
-            if (commandId == 4437)
+            if (commandId == (int)ContentExplorerToolbarEnum.Preview)
             {
                 this.m_isEnablePreviewSelected = !m_isEnablePreviewSelected;
             }

@@ -1,6 +1,6 @@
 /*
- * An empty dialog shell built on CEDialogWindow; its constructor only loads the XAML markup, which
- * declares no content of its own.
+ * A dialog shell built on CEDialogWindow; its constructor only loads the XAML markup, whose
+ * ContentTemplate lays out the dialog.
  */
 namespace ContentExplorer.Content.View
 {

@@ -1,6 +1,6 @@
 /*
- * An empty CEDialogWindow shell whose constructor only loads its XAML markup; no controls or logic
- * are defined in this class.
+ * A CEDialogWindow shell whose constructor only loads its XAML markup; the controls are declared
+ * there, and no logic is defined in this class.
  */
 namespace ContentExplorer.Content.View
 {

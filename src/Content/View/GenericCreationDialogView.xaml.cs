@@ -1,6 +1,6 @@
 /*
- * An empty dialog shell on CEDialogWindow; the constructor only loads its XAML, and that markup
- * adds no controls or bindings.
+ * A dialog shell on CEDialogWindow; the constructor only loads its XAML, whose ContentTemplate
+ * holds the controls and bindings.
  */
 namespace ContentExplorer.Content.View
 {

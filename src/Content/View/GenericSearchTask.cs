@@ -1,7 +1,7 @@
 /*
  * Search task that passes the query typed in the Visual Studio search box to a handler. When the
  * shell starts the search, OnStartSearch runs the base setup, reads the query string and hands it
- * unchanged to the handler's HandlSearch method.
+ * unchanged to the handler's HandleSearch method.
  */
 using ContentExplorer.Helpers;
 using Microsoft.VisualStudio.Shell;
@@ -24,7 +24,7 @@ namespace ContentExplorer.Content.View
             base.OnStartSearch();
 
             var searchString = SearchQuery.SearchString;
-            m_handler.HandlSearch(searchString);
+            m_handler.HandleSearch(searchString);
         }
     }
 }

@@ -8,26 +8,20 @@
  * Enter or a double click opens the file and closes the hosting window.
  */
 using System;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using System.Windows.Markup;
 using System.Windows.Threading;
+using ContentExplorer.Content.Constants;
 using ContentExplorer.Content.Model;
 using ContentExplorer.Helpers;
 using ContentExplorer.ViewModel;
 using EnvDTE;
-using ItemCollection = System.Windows.Controls.ItemCollection;
-using Style = System.Windows.Style;
 using UserControl = System.Windows.Controls.UserControl;
 using Window = System.Windows.Window;
 
@@ -36,7 +30,7 @@ namespace ContentExplorer.Content.View
     /// <summary>
     /// Interaction logic for GoToControl.xaml
     /// </summary>
-    public partial class GoToControl : UserControl, IStyleConnector
+    public partial class GoToControl : UserControl
     {
         /// <summary>
         /// Created once in the constructor and also set as DataContext. The search, the keys and
@@ -46,8 +40,9 @@ namespace ContentExplorer.Content.View
         private readonly GoToWindowViewModel ViewModel;
 
         /// <summary>
-        /// Starts false and is flipped by toolbar command 4437. While it is true, every selection
-        /// change in the list opens the selected file as a provisional preview.
+        /// Starts false and is flipped by toolbar command GoToWindowToolbarEnum.Preview. While it
+        /// is true, every selection change in the list opens the selected file as a provisional
+        /// preview.
         /// </summary>
         public bool IsEnablePreviewSelected { get; set; }
 
@@ -81,7 +76,7 @@ namespace ContentExplorer.Content.View
         private void ToolBarClick(int cmdId)
         {
             // Only this command id is handled; any other id is ignored.
-            if (cmdId == 4437)
+            if (cmdId == (int)GoToWindowToolbarEnum.Preview)
             {
                 IsEnablePreviewSelected = !IsEnablePreviewSelected;
             }
@@ -99,7 +94,7 @@ namespace ContentExplorer.Content.View
            
             // Modules are stored on the ViewModel field; a null argument keeps the current
             // options.
-            if (this.DataContext is GoToWindowViewModel _viewModel && modules != null)
+            if (this.DataContext is GoToWindowViewModel && modules != null)
             {
                 this.ViewModel.ModuleOptions = new ObservableCollection<SelectableObjComboBox>(modules);
             }
@@ -155,15 +150,15 @@ namespace ContentExplorer.Content.View
             ViewModel.FilteredItems = null;
             ViewModel.IsSearchCompleted = false;
 
-            var str = this.ViewModel.SearchText = this.tbSearchText.Text;
+            var searchText = this.ViewModel.SearchText = this.tbSearchText.Text;
 
             // At least two characters are needed. For example, "g" alone searches nothing and the
             // else branch cancels any pending search.
-            if (!string.IsNullOrWhiteSpace(str) && str.Length > 1)
+            if (!string.IsNullOrWhiteSpace(searchText) && searchText.Length > 1)
             {
                 // Splits on spaces and drops empty entries, so "go  ctrl " gives ["go", "ctrl"]
                 // and no word is ever empty.
-                var searchWords = str.Trim().Split(new[] {' '}, StringSplitOptions.RemoveEmptyEntries);
+                var searchWords = searchText.Trim().Split(new[] {' '}, StringSplitOptions.RemoveEmptyEntries);
 
                 // The work runs after a 200 ms pause, at ApplicationIdle priority on the
                 // dispatcher, so fast typing does not rank on every keystroke.
@@ -225,18 +220,18 @@ namespace ContentExplorer.Content.View
              {
                     // By name, the extension is dropped before scoring, so "Foo.cs" scores as
                     // "Foo". By path, the whole path is the denominator, so long paths score low.
-                    var str0 = byFileName ? Path.GetFileNameWithoutExtension(a.Path) : a.Path;
-                    var str1 = byFileName ? Path.GetFileNameWithoutExtension(b.Path) : b.Path;
+                    var textA = byFileName ? Path.GetFileNameWithoutExtension(a.Path) : a.Path;
+                    var textB = byFileName ? Path.GetFileNameWithoutExtension(b.Path) : b.Path;
 
-                    var match0 = fh(str0, searchWords);
-                    var match1 = fh(str1, searchWords);
+                    var scoreA = CalculateMatchScore(textA, searchWords);
+                    var scoreB = CalculateMatchScore(textB, searchWords);
 
-                    if (match0 > match1)
+                    if (scoreA > scoreB)
                     {
                         return -1;
                     }
 
-                    return match0 < match1 ? 1 : 0;
+                    return scoreA < scoreB ? 1 : 0;
             });
 
             return new ObservableCollection<Item>(list);
@@ -247,21 +242,21 @@ namespace ContentExplorer.Content.View
         /// byFileName is false) contains every search word, in any order and ignoring case.
         /// Directories are descended into but never returned themselves.
         /// </summary>
-        private static ObservableCollection<Item> SearchMethod(ObservableCollection<Item> items, string[] searchString, bool byFileName = true)
+        private static ObservableCollection<Item> SearchMethod(ObservableCollection<Item> items, string[] searchWords, bool byFileName = true)
         {
             var result = new ObservableCollection<Item>();
 
-            string GetRegexExpression(IEnumerable<string> value)
+            string GetRegexExpression(IEnumerable<string> words)
             {
                 // Each word becomes a lookahead anchored at the start. For example, ["go", "ctrl"]
                 // gives "^(?=.*go)(?=.*ctrl)", so every word must occur somewhere. Regex.Escape
                 // keeps dots and other symbols literal.
                 var pattern = "^";
 
-                foreach (var str in value)
+                foreach (var word in words)
                 {
-                    var escapedStr = Regex.Escape(str);
-                    pattern += $"(?=.*{escapedStr})";
+                    var escapedWord = Regex.Escape(word);
+                    pattern += $"(?=.*{escapedWord})";
                 }
 
                 return pattern;
@@ -273,7 +268,7 @@ namespace ContentExplorer.Content.View
                 // name checked and its child items searched as well.
                 if (item is ExpandedFileItem expandedFileItem)
                 {
-                    if (Regex.IsMatch(byFileName ? expandedFileItem.Name : expandedFileItem.Path, GetRegexExpression(searchString), RegexOptions.IgnoreCase))
+                    if (Regex.IsMatch(byFileName ? expandedFileItem.Name : expandedFileItem.Path, GetRegexExpression(searchWords), RegexOptions.IgnoreCase))
                     {
                         result.Add(expandedFileItem);
                     }
@@ -281,19 +276,19 @@ namespace ContentExplorer.Content.View
                     if (expandedFileItem.Items?.Count > 0)
                     {
                         // Child matches are merged into the result after the parent's own match.
-                        TreeHelper.UnionCollections(result, SearchMethod(expandedFileItem.Items, searchString, byFileName));
+                        TreeHelper.UnionCollections(result, SearchMethod(expandedFileItem.Items, searchWords, byFileName));
                     }
                 }
                 else if (item is DirectoryItem directoryItem)
                 {
                     if (directoryItem.Items?.Count > 0)
                     {
-                        TreeHelper.UnionCollections(result, SearchMethod(directoryItem.Items, searchString, byFileName));
+                        TreeHelper.UnionCollections(result, SearchMethod(directoryItem.Items, searchWords, byFileName));
                     }
                 }
                 else if (item is FileItem fileItem)
                 {
-                    if (Regex.IsMatch(byFileName ? fileItem.Name : fileItem.Path, GetRegexExpression(searchString), RegexOptions.IgnoreCase))
+                    if (Regex.IsMatch(byFileName ? fileItem.Name : fileItem.Path, GetRegexExpression(searchWords), RegexOptions.IgnoreCase))
                     {
                         result.Add(fileItem);
                     }
@@ -330,12 +325,12 @@ namespace ContentExplorer.Content.View
             e.Handled = true;
 
             // Identify views item@click and open the file
-            if (sender is ListViewItem view)
+            if (sender is ListViewItem listViewItem)
             {
-                if (view.DataContext is FileItem fileItem)
+                if (listViewItem.DataContext is FileItem fileItem)
                 {
                     // Only a selected row opens a file.
-                    if (!view.IsSelected)
+                    if (!listViewItem.IsSelected)
                         return;
 
                     var dte = VisualStudioServiceHandler.GetDte();
@@ -441,7 +436,7 @@ namespace ContentExplorer.Content.View
         /// <param name="value">The value.</param>
         /// <param name="searchWords">The search words.</param>
         /// <returns></returns>
-        internal static double fh(string value, IEnumerable<string> searchWords)
+        internal static double CalculateMatchScore(string value, IEnumerable<string> searchWords)
         {
             // Adds the length of each word found in value, using a case-sensitive comparison, and
             // removes the match from value so that its characters count only once. Returns the
@@ -457,13 +452,13 @@ namespace ContentExplorer.Content.View
                 return 0;
             }
 
-            foreach (var str in searchWords)
+            foreach (var word in searchWords)
             {
-                var indx = value.IndexOf(str, StringComparison.Ordinal);
-                if (indx != -1)
+                var index = value.IndexOf(word, StringComparison.Ordinal);
+                if (index != -1)
                 {
-                    value = value.Remove(indx, str.Length);
-                    score += str.Length; //Back to power if needed
+                    value = value.Remove(index, word.Length);
+                    score += word.Length; //Back to power if needed
                 }
             }
 

@@ -1,6 +1,6 @@
 /*
- * An empty CEDialogWindow shell; its constructor just loads XAML markup that adds no content of
- * its own.
+ * A CEDialogWindow shell; its constructor just loads the XAML markup, whose ContentTemplate shows
+ * the message and the Yes and No buttons.
  */
 namespace ContentExplorer.Content.View
 {
