@@ -23,8 +23,8 @@ namespace ContentExplorer.Commands
 
         private GoToWindowCommand(AsyncPackage package, OleMenuCommandService commandService)
         {
-            this.m_package = (ContentExplorerPackage)package ?? throw new ArgumentNullException("package");
-            commandService = commandService ?? throw new ArgumentNullException("commandService");
+            this.m_package = (ContentExplorerPackage)package ?? throw new ArgumentNullException(nameof(package));
+            commandService = commandService ?? throw new ArgumentNullException(nameof(commandService));
 
             CommandID menuCommandID = new CommandID(CommandSet, CommandId);
             MenuCommand menuItem = new MenuCommand(this.OpenGoToWindow, menuCommandID);
@@ -103,8 +103,8 @@ namespace ContentExplorer.Commands
                         frame.SetFramePos(
                             VSSETFRAMEPOS.SFP_fMove,
                             ref target,
-                            Convert.ToInt32(x),
-                            Convert.ToInt32(y),
+                            x,
+                            y,
                             0,
                             0);
                     }

@@ -20,14 +20,14 @@ namespace ContentExplorer.Commands
                 return false;
             }
 
-            var value = Clipboard.GetFileDropList();
-            if (value.Count == 0)
+            var fileDropList = Clipboard.GetFileDropList();
+            if (fileDropList.Count == 0)
             {
                 CanNotExecuteReason = "The clipboard has no files";
                 return false;
             }
 
-            foreach (string path in value)
+            foreach (string path in fileDropList)
             {
                 if (!m_treeItemService.ValidateFilePath(path))
                 {

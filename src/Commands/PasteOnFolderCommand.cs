@@ -22,14 +22,14 @@ namespace ContentExplorer.Commands
                 return false;
             }
 
-            var value = Clipboard.GetFileDropList();
-            if (value.Count == 0)
+            var fileDropList = Clipboard.GetFileDropList();
+            if (fileDropList.Count == 0)
             {
                 CanNotExecuteReason = "The clipboard has no files";
                 return false;
             }
 
-            foreach (string path in value)
+            foreach (string path in fileDropList)
             {
                 if (!m_treeItemService.ValidateFilePath(path))
                 {
@@ -46,11 +46,10 @@ namespace ContentExplorer.Commands
             if (TypedOwner.ContentDirectories.Count == 1)
             {
                 this.CopyFiles(TypedOwner.ContentDirectories[0]);
-                return;
             }
             else
             {
-                var param = new SelectTargetPathSingleDialogViewModel(TypedOwner, (selected) =>
+                var dialogViewModel = new SelectTargetPathSingleDialogViewModel(TypedOwner, (selected) =>
                 {
                     this.CopyFiles(selected);
                 })
@@ -58,7 +57,7 @@ namespace ContentExplorer.Commands
                     TitleText = "Select target to paste to"
                 };
 
-                ViewCreator.ShowDialog(param);
+                ViewCreator.ShowDialog(dialogViewModel);
             }
         }
 

@@ -43,13 +43,13 @@ namespace ContentExplorer.Commands
                 return;
             }
 
-            string text = $"Do you want to rename all the following \"{m_directoryViewModel.Name}\" folders: " +
+            string message = $"Do you want to rename all the following \"{m_directoryViewModel.Name}\" folders: " +
                 Environment.NewLine + string.Join(Environment.NewLine + Environment.NewLine,
-                m_directoryViewModel.RelativePathsWithRoot.Select(x => "- " + x.ToString()));
+                m_directoryViewModel.RelativePathsWithRoot.Select(x => "- " + x));
 
             ViewCreator.ShowDialog(new YesNoDialogViewModel(
                 "Rename all folders?",
-                text,
+                message,
                 "Yes",
                 "No",
                 () =>

@@ -11,7 +11,7 @@ namespace ContentExplorer.Components
     public class CEDialogWindow : DialogWindow
     {
         public static readonly DependencyProperty CenterContentProperty = DependencyProperty.Register("CenterContent", typeof(FrameworkElement), typeof(CEDialogWindow), new PropertyMetadata(null));
-        public static readonly DependencyProperty DialogResultProperty = DependencyProperty.Register("DialogResult", typeof(bool?), typeof(CEDialogWindow), new PropertyMetadata(new PropertyChangedCallback(DialogResultChanged)));
+        public static readonly DependencyProperty DialogResultProperty = DependencyProperty.Register("DialogResult", typeof(bool?), typeof(CEDialogWindow), new PropertyMetadata(DialogResultChanged));
 
         private static void DialogResultChanged(DependencyObject d, DependencyPropertyChangedEventArgs args)
         {

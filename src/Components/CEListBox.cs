@@ -41,7 +41,7 @@ namespace ContentExplorer.Components
 
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
-            if (e.Property.Name == "SelectedItemsBindable")
+            if (e.Property == SelectedItemsBindableProperty)
             {
                 var items = SelectedItemsBindable?.ToList() ?? new List<string>();
                 SelectedItems.Clear();

@@ -14,7 +14,7 @@ namespace ContentExplorer.Components
     public class CETreeView : TreeView
     {
         public static readonly DependencyProperty ClearSecondarySelectedItemsCommandProperty = DependencyProperty.Register("ClearSecondarySelectedItemsCommand", typeof(ICommand), typeof(CETreeView), new PropertyMetadata(null));
-        public static readonly DependencyProperty ContextMenuItemsProperty = DependencyProperty.Register("ContextMenuItemsSource", typeof(IEnumerable<IContextMenuItem>), typeof(CETreeView), new FrameworkPropertyMetadata(null, new PropertyChangedCallback(CETreeView.OnContextMenuItemsChanged)));
+        public static readonly DependencyProperty ContextMenuItemsSourceProperty = DependencyProperty.Register("ContextMenuItemsSource", typeof(IEnumerable<IContextMenuItem>), typeof(CETreeView), new FrameworkPropertyMetadata(null, OnContextMenuItemsChanged));
 
         private IEnumerable<TreeViewItem> GetContainerRecursive(DependencyObject depObj)
         {
@@ -45,17 +45,17 @@ namespace ContentExplorer.Components
                 return null;
             }
 
-            this.GetBindingExpression(ContextMenuItemsProperty).UpdateTarget();
+            this.GetBindingExpression(ContextMenuItemsSourceProperty).UpdateTarget();
 
             KeyGestureConverter converter = new KeyGestureConverter();
 
             List<IContextMenuItem> items = ContextMenuItemsSource
-            .Where((IContextMenuItem x) =>
+            .Where(x =>
                 x.InputGestureText != null
                 )
-            .Where((IContextMenuItem x) =>
+            .Where(x =>
                 ((KeyGesture)converter.ConvertFromString(x.InputGestureText)).Key == e.Key)
-            .Where((IContextMenuItem x) =>
+            .Where(x =>
                 ((KeyGesture)converter.ConvertFromString(x.InputGestureText)).Modifiers == Keyboard.Modifiers)
             .ToList();
 
@@ -168,12 +168,12 @@ namespace ContentExplorer.Components
         {
             get
             {
-                return (IEnumerable<IContextMenuItem>)GetValue(ContextMenuItemsProperty);
+                return (IEnumerable<IContextMenuItem>)GetValue(ContextMenuItemsSourceProperty);
             }
 
             set
             {
-                SetValue(ContextMenuItemsProperty, value);
+                SetValue(ContextMenuItemsSourceProperty, value);
             }
         }
 

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Collections.ObjectModel;
 using SharedExplorer;
 using SharedExplorer.FileGrouper;
-using Constants = ContentExplorer.Content.Constants.ContentExplorerToolbarEnum;
 using ContentExplorer.Content.Constants;
 using ContentExplorer.Commands;
 using SharedExplorer.Sorters;
@@ -132,11 +131,11 @@ namespace ContentExplorer.ViewModel
 
                 foreach (var selectedType in selectedTypes)
                 {
-                    List<IContextMenuItem> addingitems = new List<IContextMenuItem>();
+                    List<IContextMenuItem> addingItems = new List<IContextMenuItem>();
 
                     if (selectedTypes.Count() > 1)
                     {
-                        addingitems.Add(new CaptionContextMenuItemModel { DisplayName = $"{selectedType.Key} ({selectedType.Count()} selected)" });
+                        addingItems.Add(new CaptionContextMenuItemModel { DisplayName = $"{selectedType.Key} ({selectedType.Count()} selected)" });
                     }
 
                     IEnumerable<IGrouping<int, KeyValuePair<Type, ContextMenuItemTypeCollection.CommandData>>> commands = selectedType
@@ -144,16 +143,16 @@ namespace ContentExplorer.ViewModel
                         .GroupBy(x => x.Value.ContextMenuGroupIndex)
                         .OrderBy(x => x.Key);
 
-                    foreach (IGrouping<int, KeyValuePair<Type, ContextMenuItemTypeCollection.CommandData>> tv in commands.ToList())
+                    foreach (IGrouping<int, KeyValuePair<Type, ContextMenuItemTypeCollection.CommandData>> commandGroup in commands.ToList())
                     {
-                        var commandsByType = tv.GroupBy(x => x.Key);
-                        foreach (var command in commandsByType)
+                        var commandsByType = commandGroup.GroupBy(x => x.Key);
+                        foreach (var typeGroup in commandsByType)
                         {
-                            Type itemModelType = command.Key;
+                            Type itemModelType = typeGroup.Key;
 
                             List<OwnedCommand> commandsList =
-                                command
-                                .Where(x => x.Value.MaxSimultaneousExecutions >= command.Count())
+                                typeGroup
+                                .Where(x => x.Value.MaxSimultaneousExecutions >= typeGroup.Count())
                                 .Select(x => x.Value.Command)
                                 .ToList();
 
@@ -161,18 +160,18 @@ namespace ContentExplorer.ViewModel
                             {
                                 IContextMenuItem contextMenuItem = (IContextMenuItem)Activator.CreateInstance(itemModelType);
                                 contextMenuItem.CommandCollection.AddRange(commandsList.ToArray());
-                                addingitems.Add(contextMenuItem);
+                                addingItems.Add(contextMenuItem);
                             }
                         }
-                        addingitems.Add(new SeparatorContextMenuItemModel());
+                        addingItems.Add(new SeparatorContextMenuItemModel());
                     }
 
                     if (selectedTypes.Count() > 1)
                     {
-                        addingitems.Add(new SeparatorContextMenuItemModel());
+                        addingItems.Add(new SeparatorContextMenuItemModel());
                     }
 
-                    items.AddRange(addingitems);
+                    items.AddRange(addingItems);
                 }
 
                 return new ObservableCollection<IContextMenuItem>(items);
@@ -276,7 +275,7 @@ namespace ContentExplorer.ViewModel
                 if (data.Count == 1 && newFileItem != null
                     && data.First().RefreshedItem.Info.FullName != data.First().OldFullPath)
                 {
-                    // If we only selected one item and it had its name changed, let's select it
+                    // If only one item was refreshed and its name changed, select it
                     if (newFileItem.Info.Exists)
                     {
                         VisualStudioServiceHandler.OpenDocument(newFileItem.FullPath, openToPreview: false);
@@ -377,13 +376,13 @@ namespace ContentExplorer.ViewModel
         {
             switch (toolbarButtonExecuted)
             {
-                case Constants.Home:
+                case ContentExplorerToolbarEnum.Home:
                     m_treeItemService.FetchFiles();
                     break;
-                case Constants.RefreshContent:
+                case ContentExplorerToolbarEnum.RefreshContent:
                     RegroupTree();
                     break;
-                case Constants.Sync:
+                case ContentExplorerToolbarEnum.Sync:
                     DTE2 dte2 = VisualStudioServiceHandler.GetDte2();
                     // Kept in a field: the handler lives only as long as the events object it was added to.
                     m_windowEvents = m_windowEvents ?? dte2.Events.WindowEvents[null];
@@ -395,16 +394,16 @@ namespace ContentExplorer.ViewModel
                     {
                         m_windowEvents.WindowActivated -= OnWindowActivated;
                     }
-                    SyncTreeWithAciveDocument();
+                    SyncTreeWithActiveDocument();
                     break;
-                case Constants.ExpandAll:
+                case ContentExplorerToolbarEnum.ExpandAll:
                     LoadingUIHandler.ShowLoadingParallel("Expanding...",  () =>
                     {
                         GetAllGroups<TreeDirectoryItemViewModel<TreeFileItemViewModel>>(TreeTopDir).ForEach(x => x.IsExpandedNoRaise = true);
                         RaisePropertyChanged(nameof(TreeTopDir));
                     });
                     break;
-                case Constants.CollapseAll:
+                case ContentExplorerToolbarEnum.CollapseAll:
                     GetAllGroups<TreeDirectoryItemViewModel<TreeFileItemViewModel>>(TreeTopDir).ForEach(x => x.IsExpandedNoRaise = false);
                     RaisePropertyChanged(nameof(TreeTopDir));
                     break;
@@ -417,11 +416,11 @@ namespace ContentExplorer.ViewModel
 
             if (extensionExists)
             {
-                SyncTreeWithAciveDocument();
+                SyncTreeWithActiveDocument();
             }
         }
 
-        private void SyncTreeWithAciveDocument()
+        private void SyncTreeWithActiveDocument()
         {
             DTE dte = VisualStudioServiceHandler.GetDte();
             if (dte.ActiveDocument == null)
@@ -506,7 +505,7 @@ namespace ContentExplorer.ViewModel
 
             if (string.IsNullOrEmpty(SearchText))
             {
-                state.SetExtended(TreeTopDir);
+                state.SetExpanded(TreeTopDir);
             }
             else
             {
@@ -522,13 +521,13 @@ namespace ContentExplorer.ViewModel
         {
             file.ContextMenuItemCollection.Add<FileContextMenuItemModels.OpenFileContextMenuItemModel>(new SharedExplorer.Commands.UpdateTreeItemCommands.OpenFileCommand(file), 0, 10);
             file.ContextMenuItemCollection.Add<FileContextMenuItemModels.OpenContainingFolderContextMenuItemModel>(new SharedExplorer.Commands.UpdateTreeItemCommands.OpenContainingFolderCommand(file), 0, 10);
-            file.ContextMenuItemCollection.Add<FileContextMenuItemModels.CutFileContextMenuItemModel>(new ContentExplorer.Commands.CutFileCommand(file), 1, int.MaxValue);
-            file.ContextMenuItemCollection.Add<FileContextMenuItemModels.CopyFileContextMenuItemModel>(new ContentExplorer.Commands.CopyFileCommand(file), 1, int.MaxValue);
+            file.ContextMenuItemCollection.Add<FileContextMenuItemModels.CutFileContextMenuItemModel>(new CutFileCommand(file), 1, int.MaxValue);
+            file.ContextMenuItemCollection.Add<FileContextMenuItemModels.CopyFileContextMenuItemModel>(new CopyFileCommand(file), 1, int.MaxValue);
             file.ContextMenuItemCollection.Add<FileContextMenuItemModels.PasteOnFileContextMenuItemModel>(new PasteOnFileCommand(file, m_treeItemService), 1, 1);
             file.ContextMenuItemCollection.Add<FileContextMenuItemModels.RenameFileContextMenuItemModel>(new RenameItemStartCommand(file), 1, int.MaxValue);
             file.ContextMenuItemCollection.Add<FileContextMenuItemModels.DeleteFileContextMenuItemModel>(new DeleteFileCommand(file, m_treeItemService), 2, int.MaxValue);
 
-            file.RenameFileCommand = new ContentExplorer.Commands.RenameFileCommand(file, m_treeItemService);
+            file.RenameFileCommand = new RenameFileCommand(file, m_treeItemService);
         }
 
         public void HandleSearch(string searchText)
@@ -560,7 +559,7 @@ namespace ContentExplorer.ViewModel
         private class TreeItemState
         {
             string m_selectedItemId;
-            List<object> m_expandedItemsId = new List<object>();
+            List<string> m_expandedItemIds = new List<string>();
 
             public TreeItemState(TreeDirectoryItemViewModel<TreeFileItemViewModel> treeTop)
             {
@@ -570,17 +569,17 @@ namespace ContentExplorer.ViewModel
 
                 foreach (var expanded in all.Where(x => x.IsExpanded))
                 {
-                    m_expandedItemsId.Add(GroupKey_RelativePath(expanded));
+                    m_expandedItemIds.Add(GroupKey_RelativePath(expanded));
                 }
             }
 
-            public void SetExtended(TreeDirectoryItemViewModel<TreeFileItemViewModel> treeTop)
+            public void SetExpanded(TreeDirectoryItemViewModel<TreeFileItemViewModel> treeTop)
             {
                 List<TreeDirectoryItemViewModel<TreeFileItemViewModel>> all = GetAllGroups<TreeDirectoryItemViewModel<TreeFileItemViewModel>>(treeTop);
 
                 foreach (TreeDirectoryItemViewModel<TreeFileItemViewModel> group in all)
                 {
-                    if (m_expandedItemsId.Contains(GroupKey_RelativePath(group)))
+                    if (m_expandedItemIds.Contains(GroupKey_RelativePath(group)))
                     {
                         group.IsExpanded = true;
                     }

@@ -10,12 +10,12 @@ namespace ContentExplorer.ViewModel;
 public class GoToWindowViewModel : NotificationObject
 {
     private bool _isSearchCompleted = false;
-    private ObservableCollection<Item> m_items = new();
+    private ObservableCollection<Item> m_filteredItems = new();
 
     public ObservableCollection<Item> FilteredItems
     {
-        get => m_items;
-        set => SetAndRaise(ref m_items, value);
+        get => m_filteredItems;
+        set => SetAndRaise(ref m_filteredItems, value);
     }
 
     private ObservableCollection<SelectableObjComboBox> moduleOptions = new();
