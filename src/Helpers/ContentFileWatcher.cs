@@ -20,7 +20,7 @@ namespace ContentExplorer.Helpers
         public bool EnableRaisingEvents
         {
             set {
-                m_fileWatcher.EnableRaisingEvents = m_directoryWatcher.EnableRaisingEvents = value && (!string.IsNullOrEmpty(m_fileWatcher.Path) && !string.IsNullOrEmpty(m_fileWatcher.Path));
+                m_fileWatcher.EnableRaisingEvents = m_directoryWatcher.EnableRaisingEvents = value && (!string.IsNullOrEmpty(m_fileWatcher.Path) && !string.IsNullOrEmpty(m_directoryWatcher.Path));
             }
         }
 

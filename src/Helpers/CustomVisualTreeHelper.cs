@@ -25,7 +25,7 @@ namespace ContentExplorer.Helpers
                 {
                     if (!string.IsNullOrWhiteSpace(controlName))
                     {
-                        if (parentT is ContentControl cnt && cnt.Name == controlName)
+                        if (parentT is ContentControl contentControl && contentControl.Name == controlName)
                         {
                             return parentT;
                         }
@@ -82,35 +82,35 @@ namespace ContentExplorer.Helpers
                 return null;
             }
 
-            T childrenT = null;
-            int numberOfChildern = VisualTreeHelper.GetChildrenCount(parent);
+            T foundChild = null;
+            int childrenCount = VisualTreeHelper.GetChildrenCount(parent);
 
-            for (int i = 0; i < numberOfChildern; i++)
+            for (int i = 0; i < childrenCount; i++)
             {
                 DependencyObject child = VisualTreeHelper.GetChild(parent, i);
                 if (child is T t)
                 {
                     if (string.IsNullOrEmpty(childName))
                     {
-                        childrenT = t;
+                        foundChild = t;
                         break;
                     }
                     else if (child is FrameworkElement frameworkElement && frameworkElement.Name == childName)
                     {
-                        childrenT = t;
+                        foundChild = t;
                         break;
                     }
                 }
 
                 // Not the child sought, but its children may hold it, even below a child of the same type.
-                childrenT = FindChild<T>(child, childName);
-                if (childrenT != null)
+                foundChild = FindChild<T>(child, childName);
+                if (foundChild != null)
                 {
                     break;
                 }
             }
 
-            return childrenT;
+            return foundChild;
         }
 
         public static void FindDropTarget(TreeView tv, out TreeViewItem pItemNode, DragEventArgs pDragEventArgs)
@@ -120,9 +120,8 @@ namespace ContentExplorer.Helpers
             var item = hit.VisualHit;
             for (; item != null; item = VisualTreeHelper.GetParent(item))
             {
-                if (item is TreeViewItem)
+                if (item is TreeViewItem treeItem)
                 {
-                    var treeItem = item as TreeViewItem;
 
                     if (treeItem.DataContext is Item)
                     {                        

@@ -369,8 +369,7 @@ namespace ContentExplorer.Helpers
         /// <param name="items">The items.</param>
         public static ObservableCollection<Item> ClearSelectedItem(ObservableCollection<Item> items)
         {
-            var result = items;
-            foreach (var item in result)
+            foreach (var item in items)
             {
                 if (item is DirectoryItem directoryItem)
                 {
@@ -392,7 +391,7 @@ namespace ContentExplorer.Helpers
                 }
             }
 
-            return result;
+            return items;
         }
 
         /// <summary>
@@ -405,7 +404,7 @@ namespace ContentExplorer.Helpers
             var result = new ObservableCollection<Item>();
             foreach (var item in items)
             {
-                string[] partsModulePath = item.Path.Split(new string[] { "\\" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] pathParts = item.Path.Split(new string[] { "\\" }, StringSplitOptions.RemoveEmptyEntries);
                 if (item is DirectoryItem directoryItem)
                 {
                     if (directoryItem.Items.Count > 0)
@@ -421,10 +420,10 @@ namespace ContentExplorer.Helpers
                 }
                 else if (item is FileItem fileItem)
                 {
-                    int indexContentInPath = Array.IndexOf(partsModulePath, ContentModuleName);
-                    if (indexContentInPath >= 0 && indexContentInPath + 1 < partsModulePath.Length)
+                    int moduleFolderIndex = Array.IndexOf(pathParts, ContentModuleName);
+                    if (moduleFolderIndex >= 0 && moduleFolderIndex + 1 < pathParts.Length)
                     {
-                        if(modules.Any(x => x.IsSelected && x.Name == partsModulePath[indexContentInPath + 1]))
+                        if(modules.Any(x => x.IsSelected && x.Name == pathParts[moduleFolderIndex + 1]))
                         {
                             result.Add(item.Clone());
                         }
@@ -437,7 +436,6 @@ namespace ContentExplorer.Helpers
 
         public static ObservableCollection<Item> StateTransfer(ObservableCollection<Item> currentItems, ObservableCollection<Item> newItems)
         {
-            var result = newItems;
             if (currentItems != null)
             {
                 foreach (var item in currentItems)
@@ -446,7 +444,7 @@ namespace ContentExplorer.Helpers
 
                     if (currentDirectoryItem != null)
                     {
-                        var newDirectoryItem = result.Where(x => x.Name == currentDirectoryItem.Name).Select(x => x as DirectoryItem).FirstOrDefault();
+                        var newDirectoryItem = newItems.Where(x => x.Name == currentDirectoryItem.Name).Select(x => x as DirectoryItem).FirstOrDefault();
                         if (newDirectoryItem == null)
                         {
                             continue;
@@ -464,7 +462,7 @@ namespace ContentExplorer.Helpers
 
                     if (currentExpandedFileItem != null)
                     {
-                        var newExpandedFileItem = result.Where(x => x.Name == currentExpandedFileItem.Name).Select(x => x as ExpandedFileItem).FirstOrDefault();
+                        var newExpandedFileItem = newItems.Where(x => x.Name == currentExpandedFileItem.Name).Select(x => x as ExpandedFileItem).FirstOrDefault();
                         if (newExpandedFileItem == null)
                         {
                             continue;
@@ -478,7 +476,7 @@ namespace ContentExplorer.Helpers
                         continue;
                     }
 
-                    var newItem = result.Where(x => x.Path == item.Path).FirstOrDefault();
+                    var newItem = newItems.Where(x => x.Path == item.Path).FirstOrDefault();
                     if (newItem == null)
                     {
                         continue;
@@ -491,7 +489,7 @@ namespace ContentExplorer.Helpers
                 }
             }
 
-            return result;
+            return newItems;
         }
 
         /// <summary>

@@ -15,10 +15,10 @@ namespace SharedExplorer
 		private readonly int m_contentPathPartIndex;
 
 
-		public ContentEntityGrouper(TreeItemService treeItemService, int contentPathLevel)
+		public ContentEntityGrouper(TreeItemService treeItemService, int contentPathPartIndex)
 		{
 			m_treeItemService = treeItemService;
-			m_contentPathPartIndex = contentPathLevel;
+			m_contentPathPartIndex = contentPathPartIndex;
 		}
 
 		public override object GroupFunc(TreeFileItemViewModel item)

@@ -8,11 +8,11 @@ namespace SharedExplorer
 	{
 		public override object GroupFunc(TreeFileItemViewModel item)
 		{
-			string[] splitStrings = new string[] { "entity.xml", "entityextension.xml", "cardview.xml", "registerview.xml", "formattedtexts.xml", "filters.cs", "validators.cs", "calculatedproperties.cs" };
-			string[] splits = item.Info.Name.ToLower().Split(splitStrings, StringSplitOptions.None);
-			if (splits.Count() == 2)
+			string[] entityFileSuffixes = new string[] { "entity.xml", "entityextension.xml", "cardview.xml", "registerview.xml", "formattedtexts.xml", "filters.cs", "validators.cs", "calculatedproperties.cs" };
+			string[] nameParts = item.Info.Name.ToLower().Split(entityFileSuffixes, StringSplitOptions.None);
+			if (nameParts.Length == 2)
 			{
-				string entityName = splits[0];
+				string entityName = nameParts[0];
 				if (item.ModuleInfo?.MainModule != null && entityName.StartsWith(item.ModuleInfo.MainModule))
 				{
 					entityName = entityName.Substring(item.ModuleInfo.MainModule.Length);

@@ -17,12 +17,12 @@ namespace SharedExplorer
 
 		public virtual void AddGroupData(TreeDirectoryItemViewModel<TreeFileItemViewModel> group, IEnumerable<TreeFileItemViewModel> groupItems, IEnumerable<TreeDirectoryItemViewModel<TreeFileItemViewModel>> subGroups)
 		{
-			List<string> relativeDirectoryPaths = groupItems.Select(x => x.DirectoryPath).ToList();
+			List<string> directoryPaths = groupItems.Select(x => x.DirectoryPath).ToList();
 
 			// Eindeutige Ordner verwenden, da es zu Duplikaten kommen kann.
-			relativeDirectoryPaths = relativeDirectoryPaths.Distinct().ToList();
+			directoryPaths = directoryPaths.Distinct().ToList();
 
-			group.ContentDirectories.AddRange(relativeDirectoryPaths.Select(x => new ContentDirectoryInfo(x)));
+			group.ContentDirectories.AddRange(directoryPaths.Select(x => new ContentDirectoryInfo(x)));
 		}
 
 		public virtual bool FilterItems(TreeFileItemViewModel item)

@@ -41,8 +41,8 @@ namespace SharedExplorer.Helpers
 		public static CEDialogWindow CreateDialog<TViewModel>(Assembly assembly = null)
 			where TViewModel : DialogViewModelBase
 		{
-			var viewModel = System.Activator.CreateInstance(typeof(TViewModel));
-			return CreateDialog((DialogViewModelBase)viewModel, assembly);
+			var viewModel = System.Activator.CreateInstance<TViewModel>();
+			return CreateDialog(viewModel, assembly);
 		}
 	}
 }
