@@ -76,60 +76,60 @@ namespace ContentExplorer
                 // Here we add the handling for the menu commands.
                 // For a simple button like this we only need to use the Execute type, as it is the default when clicking a menu button.
 
-                var comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.RefreshContent);
-                var menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), comamndID);
+                var commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.RefreshContent);
+                var menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), commandID);
                 commandService.AddCommand(menuCommand);
 
                 // For the new Virtualization Toggle Button we use the powerfull type Toggle. This means the button itself will manage itself being checked or not.
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.EnableTreeViewVirtualization);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.EnableTreeViewVirtualization);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), commandID);
                 commandService.AddCommand(menuCommand);
 
                 // This one is a combination of both. If the CTRL button is held down while clicking the button, it will behave like a toggle. Otherwise, it will be executed.
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ExpandChildrenOfSelection);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.ToggleOrExecute), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ExpandChildrenOfSelection);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.ToggleOrExecute), commandID);
                 commandService.AddCommand(menuCommand);
 
                 // If we need more params always start with Execute as it is the default and should be super easy to use.
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ExpandParamChildren);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Execute), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ExpandParamChildren);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Execute), commandID);
                 commandService.AddCommand(menuCommand);
 
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ExpandEventHandlerChildren);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Execute), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ExpandEventHandlerChildren);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Execute), commandID);
                 commandService.AddCommand(menuCommand);
 
                 // Use this pattern if the only two states allowed is checked or unchecked
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ShowSharedInclusions);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ShowSharedInclusions);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), commandID);
                 commandService.AddCommand(menuCommand);
 
-                comamndID = new CommandID(new Guid(guidGoToWindowCommandPackageCmdSet), (int)GoToWindowToolbarEnum.ShowCaseSensitiveSearching);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
+                commandID = new CommandID(new Guid(guidGoToWindowCommandPackageCmdSet), (int)GoToWindowToolbarEnum.ShowCaseSensitiveSearching);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), commandID);
                 commandService.AddCommand(menuCommand);
 
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.Home);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.Home);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), commandID);
                 commandService.AddCommand(menuCommand);
 
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.Sync);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.Sync);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), commandID);
                 commandService.AddCommand(menuCommand);
 
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.CollapseAll);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.CollapseAll);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), commandID);
                 commandService.AddCommand(menuCommand);
 
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ExpandAll);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.ExpandAll);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e), commandID);
                 commandService.AddCommand(menuCommand);
 
-                comamndID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.Preview);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
+                commandID = new CommandID(new Guid(guidTWTestCommandPackageCmdSet), (int)ContentExplorerToolbarEnum.Preview);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), commandID);
                 commandService.AddCommand(menuCommand);
 
-                comamndID = new CommandID(new Guid(guidGoToWindowCommandPackageCmdSet), (int)GoToWindowToolbarEnum.Preview);
-                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), comamndID);
+                commandID = new CommandID(new Guid(guidGoToWindowCommandPackageCmdSet), (int)GoToWindowToolbarEnum.Preview);
+                menuCommand = new MenuCommand((s,e) => MenuCommandHandler(s, e, MenuButtonCommandType.Toggle), commandID);
                 commandService.AddCommand(menuCommand);
             }
         }

@@ -157,9 +157,9 @@ namespace ContentExplorer
             IVsPackage package = null;
 
             if (shell?.IsPackageLoaded(ref guidPackage, out package) == VSConstants.S_OK
-                && package is ContentExplorerPackage packageToPass)
+                && package is ContentExplorerPackage contentExplorerPackage)
             {
-                packageToPass.RegisterMenuCommandHandler(new (ContentExplorerPackage.guidTWTestCommandPackageCmdSet), ToolBarCommandHandler);
+                contentExplorerPackage.RegisterMenuCommandHandler(new (ContentExplorerPackage.guidTWTestCommandPackageCmdSet), ToolBarCommandHandler);
             }
             else
             {

@@ -21,7 +21,7 @@ namespace ContentExplorer
 		/// <summary>
 		/// Path parts, excluding file/folder name
 		/// </summary>
-		public string[] ContentPathParts => RelativeContentPath.Split(new[] { Path.DirectorySeparatorChar }, System.StringSplitOptions.RemoveEmptyEntries).ToArray();
+		public string[] ContentPathParts => RelativeContentPath.Split(new[] { Path.DirectorySeparatorChar }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		public ContentPathInfo(string path)
 		{

@@ -29,7 +29,7 @@ namespace ContentExplorer
         {
             var selectedTargets = TextListModel.GetFullNames();
 
-            if (ExecuteYesCommand(p, selectedTargets) && selectedTargets.Count() < 4)
+            if (ExecuteYesCommand(p, selectedTargets) && selectedTargets.Count < 4)
             {
                 foreach (var selectedTarget in selectedTargets)
                 {

@@ -98,7 +98,7 @@ namespace ContentExplorer
 
 			if (fileDirContents.Length > 3)
 			{
-				throw new NotSupportedException($"Path must contain only one part of \"{string.Join("; ", (object[])moduleFolderNames)}\". Path: {filePath}");
+				throw new NotSupportedException($"Path must contain only one part of \"{string.Join("; ", moduleFolderNames)}\". Path: {filePath}");
 			}
 
 			var projDir = fileDirContents[2];

@@ -13,12 +13,12 @@ namespace ContentExplorer
 
         public object Owner { get; }
 
-        public sealed override bool CanExecute(object a)
+        public sealed override bool CanExecute(object parameter)
         {
             return CanExecute();
         }
 
-        public sealed override void Execute(object a)
+        public sealed override void Execute(object parameter)
         {
             Execute();
         }
@@ -61,12 +61,12 @@ namespace ContentExplorer
         {
         }
 
-        public sealed override bool CanExecute(object a)
+        public sealed override bool CanExecute(object parameter)
         {
             return CanExecute();
         }
 
-        public sealed override void Execute(object a)
+        public sealed override void Execute(object parameter)
         {
             try
             {

@@ -37,7 +37,7 @@ namespace ContentExplorer
             }
         }
         public bool HasNoTargetOptions => !string.IsNullOrEmpty(NoTargetOptionsMessage) && TargetDirectoryOptions?.Any() != true;
-        public List<ContentDirectoryInfo> SelectedDirectoryInfoes
+        public List<ContentDirectoryInfo> SelectedDirectoryInfos
         {
             get
             {

@@ -45,7 +45,7 @@ namespace ContentExplorer
                 if (fileName.Intersect(Path.GetInvalidFileNameChars()).Any())
                     continue;
 
-                foreach (var selectedDirectory in input.Key.SelectedDirectoryInfoes)
+                foreach (var selectedDirectory in input.Key.SelectedDirectoryInfos)
                 {
                     var fullName = Path.Combine(selectedDirectory.FullName, string.Format(fileNameInputModel.FileNameFormatGetter(selectedDirectory), fileName));
                     selectedTargetDict.Add(fullName, selectedDirectory);

@@ -48,17 +48,17 @@ namespace ContentExplorer
 			SubscribeToSolutionOpenEvent();
 		}
 
-		public static void RegisterSolutionOpenedAction(System.Action actionIfACSolution, System.Action actionIfNotACSoluton = null)
+		public static void RegisterSolutionOpenedAction(System.Action actionIfACSolution, System.Action actionIfNotACSolution = null)
 		{
 			System.Action action = () => {
-				var solutionsInSolutionDir = Directory.GetFiles(Path.GetDirectoryName(GetSolutionFullName()), "AC.sln", SearchOption.TopDirectoryOnly).ToArray();
+				var solutionsInSolutionDir = Directory.GetFiles(Path.GetDirectoryName(GetSolutionFullName()), "AC.sln", SearchOption.TopDirectoryOnly);
 				if (solutionsInSolutionDir.Any())
 				{
 					actionIfACSolution();
 				}
 				else
 				{
-					actionIfNotACSoluton?.Invoke();
+					actionIfNotACSolution?.Invoke();
 				}
 			};
 
@@ -95,13 +95,13 @@ namespace ContentExplorer
 
 		void SolutionEvents_Opened()
 		{
-			if (m_SolutionOpenCalled)
+			if (m_solutionOpenCalled)
 			{
-				m_SolutionOpenCalled = false;
+				m_solutionOpenCalled = false;
 				return;
 			}
 
-			m_SolutionOpenCalled = true;
+			m_solutionOpenCalled = true;
 
 			ThreadHelper.ThrowIfNotOnUIThread();
 			GetSolutionFullName();
@@ -135,7 +135,7 @@ namespace ContentExplorer
 
 		public static bool IsDocumentOpen(string path)
 		{
-			return GetDte().ItemOperations.IsFileOpen(path, "{FFFFFFFF-FFFF-FFFF-FFFF-FFFFFFFFFFFF}");
+			return GetDte().ItemOperations.IsFileOpen(path, EnvDTE.Constants.vsViewKindAny);
 		}
 
 		public static void OpenDocument(string path, bool openToPreview = false)
@@ -148,7 +148,7 @@ namespace ContentExplorer
 					preview = new NewDocumentStateScope(__VSNEWDOCUMENTSTATE.NDS_Provisional, Microsoft.VisualStudio.VSConstants.NewDocumentStateReason.SolutionExplorer);
 				}
 
-				GetDte().ItemOperations.OpenFile(path, "{00000000-0000-0000-0000-000000000000}");
+				GetDte().ItemOperations.OpenFile(path, EnvDTE.Constants.vsViewKindPrimary);
 			}
 			catch (COMException)
 			{
@@ -217,6 +217,6 @@ namespace ContentExplorer
 		IServiceProvider m_serviceProvider;
 		IVsSolution m_vsSolution;
 		SolutionEvents m_solutionEvents;
-		bool m_SolutionOpenCalled;
+		bool m_solutionOpenCalled;
 	}
 }

@@ -44,8 +44,7 @@ namespace ContentExplorer
             {
                 foreach (var validator in YesCommandValidators)
                 {
-                    var reason = validator.Validate();
-                    CanNotExecuteYesCommandReason = reason;
+                    CanNotExecuteYesCommandReason = validator.Validate();
                     if (CanNotExecuteYesCommandReason != null)
                         break;
                 }

@@ -9,8 +9,8 @@ namespace ContentExplorer.CreateDialogs
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
 			TitleText = "Create new application service";
-			FileNameCaption = $"New application service name:";
-			FileNameFormatGetter = x => $"{{0}}ApplicationService.cs";
+			FileNameCaption = "New application service name:";
+			FileNameFormatGetter = x => "{0}ApplicationService.cs";
 		}
 
 		protected override bool ExecuteYesCommand(object parameter, string selectedTargetFullName)

@@ -8,9 +8,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateBackgroundProcessDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New background process name:";
+			FileNameCaption = "New background process name:";
 			TitleText = "Create new background process";
-			FileNameFormatGetter = x => $"{{0}}BackgroundProcess.cs";
+			FileNameFormatGetter = x => "{0}BackgroundProcess.cs";
 		}
 
 		protected override bool ExecuteYesCommand(object parameter, string selectedTargetFullName)

@@ -18,8 +18,8 @@ namespace ContentExplorer.CreateDialogs
 
         protected override bool ExecuteYesCommand(object parameter, string selectedTargetFullName)
         {
-            string target = TemplateFileHelper.GetFilledTemplate_CardView(TargetPathModel.SelectedDirectoryInfo.Module?.ModuleName, FileNameValue);
-            m_treeItemService.CreateFile(selectedTargetFullName, target);
+            string fileContents = TemplateFileHelper.GetFilledTemplate_CardView(TargetPathModel.SelectedDirectoryInfo.Module?.ModuleName, FileNameValue);
+            m_treeItemService.CreateFile(selectedTargetFullName, fileContents);
 
             return true;
         }

@@ -9,9 +9,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateCardViewModelExtensionDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New card view model extension name:";
+			FileNameCaption = "New card view model extension name:";
 			TitleText = "Create new card view model extension";
-			FileNameFormatGetter = x => $"{{0}}CardViewModelExtension.cs";
+			FileNameFormatGetter = x => "{0}CardViewModelExtension.cs";
 		}
 
 		public override IEnumerable<ContentDirectoryInfo> TargetDirectoryOptionsFilter(List<ContentDirectoryInfo> source)

@@ -10,9 +10,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateDBObjectDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New database object name:";
+			FileNameCaption = "New database object name:";
 			TitleText = "Create new database object";
-			FileNameFormatGetter = x => $"Db{{0}}.cs";
+			FileNameFormatGetter = x => "Db{0}.cs";
 		}
 
 		public override IEnumerable<ContentDirectoryInfo> TargetDirectoryOptionsFilter(List<ContentDirectoryInfo> source)

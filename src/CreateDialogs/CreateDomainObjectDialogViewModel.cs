@@ -11,9 +11,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateDomainObjectDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New domain object name:";
+			FileNameCaption = "New domain object name:";
 			TitleText = "Create new domain object";
-			FileNameFormatGetter = x => $"{{0}}.cs";
+			FileNameFormatGetter = x => "{0}.cs";
 		}
 
 		public override IEnumerable<ContentDirectoryInfo> TargetDirectoryOptionsFilter(List<ContentDirectoryInfo> source)

@@ -8,9 +8,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateDomainServiceDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New domain service name:";
+			FileNameCaption = "New domain service name:";
 			TitleText = "Create new domain service";
-			FileNameFormatGetter = x => $"{{0}}DomainService.cs";
+			FileNameFormatGetter = x => "{0}DomainService.cs";
 		}
 
 		protected override bool ExecuteYesCommand(object parameter, string selectedTargetFullName)

@@ -17,8 +17,8 @@ namespace ContentExplorer.CreateDialogs
 
         protected override bool ExecuteYesCommand(object parameter, string selectedTargetFullName)
         {
-            string target = TemplateFileHelper.GetFilledTemplate_OrderOption(TargetPathModel.SelectedDirectoryInfo.Module?.ModuleName, TargetPathModel.SelectedDirectoryInfo.Module?.ModuleProject, FileNameValue);
-            m_treeItemService.CreateFile(selectedTargetFullName, target);
+            string fileContents = TemplateFileHelper.GetFilledTemplate_OrderOption(TargetPathModel.SelectedDirectoryInfo.Module?.ModuleName, TargetPathModel.SelectedDirectoryInfo.Module?.ModuleProject, FileNameValue);
+            m_treeItemService.CreateFile(selectedTargetFullName, fileContents);
 
             return true;
         }

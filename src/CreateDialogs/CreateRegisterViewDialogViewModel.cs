@@ -8,9 +8,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateRegisterViewDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New register view name:";
+			FileNameCaption = "New register view name:";
 			TitleText = "Create new register view";
-			FileNameFormatGetter = x => $"{{0}}RegisterView.xml";
+			FileNameFormatGetter = x => "{0}RegisterView.xml";
 		}
 
 		protected override bool ExecuteYesCommand(object parameter, string selectedTargetFullName)

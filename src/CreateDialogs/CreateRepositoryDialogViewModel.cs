@@ -8,9 +8,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateRepositoryDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New repository name:";
+			FileNameCaption = "New repository name:";
 			TitleText = "Create new repository";
-			FileNameFormatGetter = x => $"{{0}}Repository.cs";
+			FileNameFormatGetter = x => "{0}Repository.cs";
 		}
 
 		protected override bool ExecuteYesCommand(object parameter, string selectedTargetFullName)

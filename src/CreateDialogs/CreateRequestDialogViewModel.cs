@@ -27,7 +27,7 @@ namespace ContentExplorer.CreateDialogs
 		public CreateRequestDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New request handler name:";
+			FileNameCaption = "New request handler name:";
 			TitleText = "Create new request handler";
 			SelectedRadioButton = "Command";
 			FileNameFormatGetter = DeduceFileNameFormat;

@@ -8,9 +8,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateTaskManagerDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New task manager name:";
+			FileNameCaption = "New task manager name:";
 			TitleText = "Create new task manager";
-			FileNameFormatGetter = x => $"{{0}}TaskManager.cs";
+			FileNameFormatGetter = x => "{0}TaskManager.cs";
 		}
 
 		protected override bool ExecuteYesCommand(object parameter, string selectedTargetFullName)

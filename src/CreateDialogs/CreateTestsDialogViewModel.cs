@@ -9,9 +9,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateTestsDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New tests file name:";
+			FileNameCaption = "New tests file name:";
 			TitleText = "Create new tests file";
-			FileNameFormatGetter = x => $"{{0}}.cs";
+			FileNameFormatGetter = x => "{0}.cs";
 		}
 
 		public override IEnumerable<ContentDirectoryInfo> TargetDirectoryOptionsFilter(List<ContentDirectoryInfo> source)

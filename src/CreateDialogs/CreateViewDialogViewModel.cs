@@ -8,9 +8,9 @@ namespace ContentExplorer.CreateDialogs
 		public CreateViewDialogViewModel(TreeItemService treeItemService, IDirectoryInfoCollection targetDirectoryOptions)
 			: base(treeItemService, targetDirectoryOptions.ContentDirectories)
 		{
-			FileNameCaption = $"New dialog view:";
+			FileNameCaption = "New dialog view:";
 			TitleText = "Create new dialog view";
-			FileNameFormatGetter = x => $"{{0}}DialogView.xml";
+			FileNameFormatGetter = x => "{0}DialogView.xml";
 		}
 
 		protected override bool ExecuteYesCommand(object parameter, string selectedTargetFullName)

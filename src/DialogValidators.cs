@@ -74,10 +74,10 @@ namespace ContentExplorer
 
     #region TypeValidators
 
-    public abstract class StructValidatorBase<T> : IDialogValidator
+    public abstract class ValueValidatorBase<T> : IDialogValidator
     {
         protected Func<T> ValueGetter { get; }
-        public StructValidatorBase(Func<T> valueGetter)
+        public ValueValidatorBase(Func<T> valueGetter)
         {
             ValueGetter = valueGetter;
         }
@@ -85,7 +85,7 @@ namespace ContentExplorer
     }
 
     #region	string
-    public class StringNotNullValidator : StructValidatorBase<string>, IDialogValidator
+    public class StringNotNullValidator : ValueValidatorBase<string>, IDialogValidator
     {
         public StringNotNullValidator(Func<string> valueGetter) : base(valueGetter)
         {
